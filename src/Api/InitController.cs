@@ -1,0 +1,40 @@
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Mvc;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using VelteNo.Host.Controllers;
+
+namespace Jalrano.AdminApplication.Api
+{
+    [Route("api/admin")]
+    [Authorize]
+    public class InitController : BaseAdminController
+    {
+
+
+        private readonly Application.PermissionAppliction permissionApp;
+        public InitController(Application.PermissionAppliction permissionApp)
+        {
+            this.permissionApp = permissionApp;
+        }
+
+        [HttpGet]
+        public async Task<ResultValue> Get()
+        {
+            ResultValue resul = ResultValue.Current;
+            resul.Code = CodeStatus.Success;
+            resul.Data = new
+            {
+                urls = new List<string>(),
+                routes = await permissionApp.RoutesList()
+            };
+
+            return resul;
+        }
+
+
+
+
+    }
+}

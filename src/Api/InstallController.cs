@@ -1,0 +1,14 @@
+using Jalrano.AdminApplication.Databases;
+using Jalrano.Model;
+using Microsoft.AspNetCore.Mvc;
+
+namespace Jalrano.AdminApplication.Api
+{
+    public static class InstallController
+    {
+        public static void InstallExtent(this RouteGroupBuilder api)
+        {
+ 
+        }
+    }
+}

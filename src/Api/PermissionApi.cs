@@ -1,0 +1,25 @@
+using Jalrano.AdminApplication.Application;
+using Jalrano.AdminApplication.Model;
+using Jalrano.Model;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.HttpResults;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Routing;
+
+namespace Jalrano.AdminApplication.Api
+{
+    public static class PermissionApi
+    {
+        public static void PermissionExtent(this RouteGroupBuilder api)
+        {
+            api.MapGet("/permission/role/ModuleButtonTreeJson/{id}", async ([FromServices] PermissionAppliction app, string id) =>
+            {
+                ResultValue result = ResultValue.Current;
+
+                result.Data = await app.AuthorizedKeyList(id);
+                return result;
+            });
+        }
+    }
+}

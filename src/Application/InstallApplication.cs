@@ -1,0 +1,30 @@
+using Jalrano.AdminApplication.Infrastructure;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Jalrano.AdminApplication.Application
+{
+	public class InstallApplication
+	{
+		/// <summary> 服务注入实现 </summary>
+		private readonly IServiceProvider provider;
+
+		/// <summary> 构造注入对象 </summary>
+		///  <param name="provider"></param>
+		public InstallApplication(IServiceProvider provider)
+		{
+			this.provider = provider;
+		}
+
+		/// <summary> 开始安装 </summary>
+		public void Install()
+		{
+			//数据库迁移
+			AdminDbContext context = provider.GetService<AdminDbContext>();
+			if (context.Database.GetPendingMigrations().ToList().Any())
+			{
+				context.Database.Migrate();
+			}
+		}
+	}
+}
