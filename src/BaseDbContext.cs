@@ -1,6 +1,5 @@
 using Jalrano.AdminApplication.Entity;
 using Jalrano.AdminApplication.Extensions;
-using Jalrano.AdminApplication.Job;
 using Jalrano.AdminApplication.Service;
 using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
@@ -66,4 +65,12 @@ public class BaseDbContext : AppDbContext<BaseDbContext>
     /// 日志
     /// </summary>
     public DbSet<AppLogEntity> AppLogEntity { get; set; }
+
+    protected override void OnModelCreating(ModelBuilder modelBuilder)
+    {
+        base.OnModelCreating(modelBuilder);
+        // 给定的SQL按ModuleId、ModuleButtonId列查询
+        modelBuilder.Entity<ModuleEntity>().Property(t => t.Id).HasColumnName("ModuleId");
+        modelBuilder.Entity<ModuleButtonEntity>().Property(t => t.Id).HasColumnName("ModuleButtonId");
+    }
 }

@@ -1,6 +1,5 @@
 using Jalrano.AdminApplication.Extensions;
 using Jalrano.AdminApplication.Service;
-using Jalrano.EventBus;
 using Jalrano.Models;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.EntityFrameworkCore;
@@ -30,6 +29,19 @@ namespace Jalrano.AdminApplication
                         ValidAudience = jwtTokenOptions.Audience,
                         ValidateLifetime = true,
                         ClockSkew = TimeSpan.FromMinutes(5)
+                    };
+                    o.Events = new JwtBearerEvents
+                    {
+                        // 会话已结束（退出登录或再次登录）的令牌不再有效
+                        OnTokenValidated = context =>
+                        {
+                            var accountService = context.HttpContext.RequestServices.GetRequiredService<IAccountService>();
+                            if (!accountService.IsSessionValid(context.Principal.FindFirst("Id")?.Value, context.Principal.FindFirst("seesionid")?.Value))
+                            {
+                                context.Fail("会话已失效");
+                            }
+                            return Task.CompletedTask;
+                        }
                     };
                 });
             string connstr = configuration.GetConnectionString("DefaultConnection");

@@ -50,11 +50,11 @@ namespace Jalrano.AdminApplication.Account
         {
 
             var session_id = Guid.NewGuid().ToString("n"); // 新会话ID；
-            InvalidateAllSessions(user.UserId);
+            InvalidateAllSessions(user.Id);
             JWTTokenOptions audienceConfig = new JWTTokenOptions();
             var claims = new Claim[]
             {
-               new Claim("Id", user.UserId),
+               new Claim("Id", user.Id),
                new Claim("account", user.Account),
                new Claim("seesionid", session_id)// 携带会话ID；
             };
@@ -68,7 +68,7 @@ namespace Jalrano.AdminApplication.Account
                 Token = new TokenView { Token = token, ExpireTime = tokenExpireTime.ToUnixTimeMilliseconds().ToString() },
                 UserModel = new UserModel
                 {
-                    UserId = user.UserId,
+                    UserId = user.Id,
                     Account = user.Account,
                     NickName = user.NickName,
                     HeadIcon=user.HeadIcon,
@@ -76,7 +76,7 @@ namespace Jalrano.AdminApplication.Account
                     RoleId=user.RoleId
                 }
             };
-            AddSession(user.UserId, session_id);
+            AddSession(user.Id, session_id);
             return UserTokenModel;
         }
         /// <summary>
@@ -104,6 +104,18 @@ namespace Jalrano.AdminApplication.Account
             }
         }
 
+        /// <summary>
+        /// 退出登录（结束当前用户的会话）
+        /// </summary>
+        public void Logout()
+        {
+            var userId = _httpContextAccessor.HttpContext.User.FindFirst("Id")?.Value;
+            if (!string.IsNullOrEmpty(userId))
+            {
+                InvalidateAllSessions(userId);
+            }
+        }
+
         public async Task<BaseUserEntity> GetCurrent()
         {
             var UserId = _httpContextAccessor.HttpContext.User.FindFirst("Id")?.Value;
@@ -112,7 +124,7 @@ namespace Jalrano.AdminApplication.Account
                 throw new Exception("缓存失效");
             }
             var seesionid = _cache.Get(UserId);
-            return await _userService.Find().Where(t=>t.UserId== UserId).FirstOrDefaultAsync();
+            return await _userService.Find().Where(t=>t.Id== UserId).FirstOrDefaultAsync();
         }
     }
 

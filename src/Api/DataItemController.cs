@@ -1,6 +1,6 @@
 using Jalrano.AdminApplication.Application;
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Model;
+using Jalrano.Models;
 using Microsoft.AspNetCore.Mvc;
 
 namespace Jalrano.AdminApplication.Api

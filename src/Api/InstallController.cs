@@ -1,5 +1,5 @@
 using Jalrano.AdminApplication.Databases;
-using Jalrano.Model;
+using Jalrano.Models;
 using Microsoft.AspNetCore.Mvc;
 
 namespace Jalrano.AdminApplication.Api

@@ -1,6 +1,6 @@
 using Jalrano.AdminApplication.Application;
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Model;
+using Jalrano.Models;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.HttpResults;

@@ -1,8 +1,7 @@
 using Jalrano.AdminApplication.Application;
 using Jalrano.AdminApplication.Entity;
-using Jalrano.AdminApplication.Infrastructure.Repository;
 using Jalrano.AdminApplication.Infrastructure.Service;
-using Jalrano.Model;
+using Jalrano.Models;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.HttpResults;

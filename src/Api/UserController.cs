@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Jalrano.AdminApplication.Application;
 using Jalrano.AdminApplication.BaseUser.Model;
 using Jalrano.AdminApplication.Model;
-using Jalrano.Model;
+using Jalrano.Models;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;

@@ -1,6 +1,7 @@
 using Jalrano.AdminApplication.Entity;
+using Jalrano.AdminApplication.Infrastructure.Service;
 using Jalrano.AdminApplication.Extensions;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Json;
 using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 using System.Text.Json;
@@ -15,14 +16,14 @@ namespace Jalrano.AdminApplication.AppLog
         {
         }
 
-        public async Task<AppLogEntity> GetEntity(int keyValue)
+        public async Task<AppLogEntity> GetEntity(string keyValue)
         {
            return  await Find().Where(t => t.Id == keyValue).FirstOrDefaultAsync();
         }
 
         public async Task<int> SaveForm(AppLogEntity entity)
         {
-            if (entity.Id == 0)
+            if (string.IsNullOrEmpty(entity.Id))
             {
                 return await AddAsync(entity);
             }
@@ -32,14 +33,14 @@ namespace Jalrano.AdminApplication.AppLog
             }
         }
 
-        public async Task<int> Remove(int id)
+        public async Task<int> Remove(string id)
         {
             var entity = await Find().Where(t => t.Id == id).FirstOrDefaultAsync();
             ArgumentNullException.ThrowIfNull(entity, nameof(id));
             return await RemoveAsync(entity);
         }
 
-        public async Task<int> Remove(List<int> ids)
+        public async Task<int> Remove(List<string> ids)
         {
             var entitys = await Find().Where(t => ids.Contains(t.Id)).ToListAsync();
             if (entitys.Count == 0)

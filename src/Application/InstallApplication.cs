@@ -20,7 +20,7 @@ namespace Jalrano.AdminApplication.Application
 		public void Install()
 		{
 			//数据库迁移
-			AdminDbContext context = provider.GetService<AdminDbContext>();
+			BaseDbContext context = provider.GetService<BaseDbContext>();
 			if (context.Database.GetPendingMigrations().ToList().Any())
 			{
 				context.Database.Migrate();

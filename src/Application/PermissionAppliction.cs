@@ -3,7 +3,7 @@ using Jalrano.AdminApplication.Infrastructure;
 using Jalrano.AdminApplication.Infrastructure.Interface;
 using Jalrano.AdminApplication.Infrastructure.Service;
 using Jalrano.AdminApplication.Model;
-using Jalrano.Model;
+using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 
 
@@ -117,10 +117,35 @@ namespace Jalrano.AdminApplication.Application
         }
 
         /// <summary>
-        /// 新增修改
+        /// 获取菜单按钮树（启用且未删除的菜单及其按钮）
         /// </summary>
         /// <returns></returns>
-        public async Task<int> SaveAuthorize(AuthorizeTypeEnum authorizeType, string objectId, List<string> moduleIds)
+        public async Task<List<EasyTreeData>> ModuleButtonTreeJson()
+        {
+            var moduleList = await moduleService.GetModuleEnableList();
+            var buttonList = await moduleButtonService.FindNoTracking().OrderBy(t => t.SortCode).ToListAsync();
+            return AddChildButtonNode(moduleList, buttonList, new List<AuthorizeEntity>());
+        }
+
+        /// <summary>
+        /// 新增修改（逗号分隔的菜单和按钮；本项目没有列和数据权限表，这两项不保存）
+        /// </summary>
+        /// <returns></returns>
+        public async Task<int> SaveAuthorize(AuthorizeTypeEnum authorizeType, string objectId, string moduleIds, string moduleButtonIds, string moduleColumnIds, string authorizeDataJson)
+        {
+            return await SaveAuthorize(authorizeType, objectId, SplitIds(moduleIds), SplitIds(moduleButtonIds));
+        }
+
+        private static List<string> SplitIds(string ids)
+        {
+            return (ids ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+        }
+
+        /// <summary>
+        /// 新增修改（菜单ItemType为1，按钮ItemType为2）
+        /// </summary>
+        /// <returns></returns>
+        public async Task<int> SaveAuthorize(AuthorizeTypeEnum authorizeType, string objectId, List<string> moduleIds, List<string> moduleButtonIds = null)
         {
 
             var _context=authorizeService.Context();
@@ -135,13 +160,14 @@ namespace Jalrano.AdminApplication.Application
                        await authorizeService.RemoveRangeAsync(exitData);
                     }
                     int Category=(int)(authorizeType);
-                    var list= moduleIds.Select((item,t)=>
+                    var items= moduleIds.Select(item=>(item,1)).Concat((moduleButtonIds ?? new List<string>()).Select(item=>(item,2)));
+                    var list= items.Select((item,t)=>
                         {
                             return 
                             new AuthorizeEntity
                             {
-                                ItemType=1,
-                                ItemId=item,
+                                ItemType=item.Item2,
+                                ItemId=item.item,
                                 ObjectId=objectId,
                                 Category=Category,
                                 SortCode=t+1,

@@ -9,7 +9,7 @@ using Jalrano.AdminApplication.Entity;
 using Jalrano.AdminApplication.Infrastructure.Entity;
 using Jalrano.AdminApplication.Infrastructure.Service;
 using Jalrano.AdminApplication.Infrastructure.Interface;
-using Jalrano.Model;
+using Jalrano.Models;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
 using Jalrano.AdminApplication.Extensions;
@@ -117,6 +117,6 @@ public class RoleApplication(RoleService roleService, PermissionAppliction permi
             f.DeleteFlag = "1";
             f.ModifyDate=DateTime.Now;
         });
-        return await roleService.UpdateAsync(_roleList);
+        return await roleService.UpdateRangeAsync(_roleList);
     }
 }

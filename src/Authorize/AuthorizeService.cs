@@ -1,9 +1,7 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Extention;
-using Jalrano.Filter;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Infrastructure.Service;
+using Jalrano.AdminApplication.Json;
 using Jalrano.Models;
-using Jalrano.Tool;
 using Microsoft.EntityFrameworkCore;
 
 namespace Jalrano.AdminApplication.Authorize
@@ -13,10 +11,10 @@ namespace Jalrano.AdminApplication.Authorize
         public AuthorizeService(BaseDbContext dbContext) : base(dbContext)
         {
         }
-        public async Task<AuthorizeEntity> GetEntity(string keyValue) => await Find().FirstOrDefaultAsync(t => t.AuthorizeId == keyValue);
+        public async Task<AuthorizeEntity> GetEntity(string keyValue) => await Find().FirstOrDefaultAsync(t => t.Id == keyValue);
         public async Task<int> SaveForm(AuthorizeEntity entity)
         {
-            if (string.IsNullOrEmpty(entity.AuthorizeId))
+            if (string.IsNullOrEmpty(entity.Id))
             {
                 return await AddAsync(entity);
             }
@@ -26,7 +24,7 @@ namespace Jalrano.AdminApplication.Authorize
         {
             foreach (var item in list)
             {
-                if (string.IsNullOrEmpty(item.AuthorizeId))
+                if (string.IsNullOrEmpty(item.Id))
                 {
                     item.CreateDate = DateTime.Now;
                     await _context.AddAsync(item);
@@ -40,13 +38,13 @@ namespace Jalrano.AdminApplication.Authorize
         }
         public async Task<int> Remove(string id)
         {
-            var deleEntity = await Find().FirstOrDefaultAsync(t => t.AuthorizeId == id);
+            var deleEntity = await Find().FirstOrDefaultAsync(t => t.Id == id);
             ArgumentNullException.ThrowIfNull(deleEntity, nameof(id));
             return await RemoveAsync(deleEntity);
         }
         public async Task<int> Remove(List<string> ids)
         {
-            var removeList = await Find().Where(t => ids.Contains(t.AuthorizeId)).ToListAsync();
+            var removeList = await Find().Where(t => ids.Contains(t.Id)).ToListAsync();
             if (removeList.Count == 0)
                 return 0;
             return await RemoveRangeAsync(removeList);

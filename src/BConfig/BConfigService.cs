@@ -1,9 +1,7 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Extention;
-using Jalrano.Filter;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Infrastructure.Service;
+using Jalrano.AdminApplication.Json;
 using Jalrano.Models;
-using Jalrano.Tool;
 using Microsoft.EntityFrameworkCore;
 
 namespace Jalrano.AdminApplication.BConfig
@@ -13,23 +11,23 @@ namespace Jalrano.AdminApplication.BConfig
         public BConfigService(BaseDbContext dbContext) : base(dbContext)
         {
         }
-        public async Task<BConfigEntity> GetEntityAsync(int keyValue) => await Find().FirstOrDefaultAsync(t => t.Id == keyValue);
+        public async Task<BConfigEntity> GetEntityAsync(string keyValue) => await Find().FirstOrDefaultAsync(t => t.Id == keyValue);
         public async Task<string> GetValue(string key) => (await (Find().Where(t => t.BName == key)).FirstOrDefaultAsync())?.BValues;
         public async Task<int> SaveForm(BConfigEntity entity)
         {
-            if (entity.Id == 0)
+            if (string.IsNullOrEmpty(entity.Id))
             {
                 return await AddAsync(entity);
             }
             return await UpdateAsync(entity);
         }
-        public async Task<int> Remove(int id)
+        public async Task<int> Remove(string id)
         {
             var deleEntity = await Find().FirstOrDefaultAsync(t => t.Id == id);
             ArgumentNullException.ThrowIfNull(deleEntity, nameof(id));
             return await RemoveAsync(deleEntity);
         }
-        public async Task<int> Remove(List<int> ids)
+        public async Task<int> Remove(List<string> ids)
         {
             var removeList = await Find().Where(t => ids.Contains(t.Id)).ToListAsync();
             if (removeList.Count == 0)
@@ -70,7 +68,7 @@ namespace Jalrano.AdminApplication.BConfig
 					}
                     if (pObj["enabled"] != null && !string.IsNullOrEmpty(pObj["enabled"].ToString()))
                     {
-						iQuery=iQuery.Where(t => t.Enabled.Contains(pObj["enabled"].ToString()));
+						iQuery=iQuery.Where(t => t.Enabled == pObj["enabled"].GetValue<int>());
 					}
                 }
 		        catch{}

@@ -19,7 +19,7 @@ namespace Jalrano.AdminApplication.Controller
         }
 
         [HttpGet("{id}")]
-        public async Task<ResultValue> Get(int id)
+        public async Task<ResultValue> Get(string id)
         {
             ResultValue result = ResultValue.Current;
             result.Data = await appClientService.GetEntity(id);
@@ -27,7 +27,7 @@ namespace Jalrano.AdminApplication.Controller
         }
 
         [HttpDelete("{id}")]
-        public async Task<ResultValue> Delete(int id)
+        public async Task<ResultValue> Delete(string id)
         {
             ResultValue result = ResultValue.Current;
             result.Data = await appClientService.Remove(id);

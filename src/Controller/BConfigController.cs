@@ -3,7 +3,7 @@
  * and POST turns the submitted model into an entity and saves it.
  */
 using Jalrano.AdminApplication.BConfig;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Json;
 using Microsoft.AspNetCore.Mvc;
 namespace Jalrano.AdminApplication.Controller;
 

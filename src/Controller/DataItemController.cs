@@ -99,9 +99,9 @@ public class DataItemController(DataItemApplication dataItemApp) : VelteNo.Host.
     public async Task<ResultValue> DetailList(string id)
     {
         ResultValue result = ResultValue.Current;
-        // The route id is the only argument DetailList gets, while List for the main records takes
+        // The route id is the only argument DetailListById gets, while List for the main records takes
         // none.
-        result.Data = await dataItemApp.DetailList(id);
+        result.Data = await dataItemApp.DetailListById(id);
         return result;
     }
     /// <summary>

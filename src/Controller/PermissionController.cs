@@ -1,6 +1,4 @@
 using Jalrano.AdminApplication.Application;
-using Jalrano.AdminApplication.Core;
-using Jalrano.AdminApplication.Enums;
 using Jalrano.AdminApplication.Model;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;

@@ -1,5 +1,6 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Infrastructure.Service;
+using Jalrano.AdminApplication.Json;
 using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 
@@ -13,12 +14,12 @@ public class DataItemDetailService : BaseEntityService<DataItemDetailEntity>,ISe
 
     public async Task<DataItemDetailEntity> GetEntity(string keyValue)
     {
-        return await base.Find().FirstOrDefaultAsync(t => t.ItemDetailId == keyValue);
+        return await base.Find().FirstOrDefaultAsync(t => t.Id == keyValue);
     }
 
     public async Task<int> SaveForm(DataItemDetailEntity entity)
     {
-        if (string.IsNullOrEmpty(entity.ItemDetailId))
+        if (string.IsNullOrEmpty(entity.Id))
         {
             entity.CreateDate = DateTime.Now;
             entity.ModifyDate = DateTime.Now;
@@ -37,7 +38,7 @@ public class DataItemDetailService : BaseEntityService<DataItemDetailEntity>,ISe
         
         foreach (var item in list)
         {
-            if (string.IsNullOrEmpty(item.ItemDetailId))
+            if (string.IsNullOrEmpty(item.Id))
             {
                 item.CreateDate = DateTime.Now;
                 await this._context.AddAsync(item);
@@ -53,7 +54,7 @@ public class DataItemDetailService : BaseEntityService<DataItemDetailEntity>,ISe
 
     public async Task<int> Remove(string id)
     {
-        var entity = await base.Find().FirstOrDefaultAsync(t => t.ItemDetailId == id);
+        var entity = await base.Find().FirstOrDefaultAsync(t => t.Id == id);
         ArgumentNullException.ThrowIfNull(entity, nameof(id));
         return await base.RemoveAsync(entity);
     }
@@ -142,7 +143,7 @@ public class DataItemDetailService : BaseEntityService<DataItemDetailEntity>,ISe
                     
                                     if (queryJson["enabledMark"]!=null && !string.IsNullOrEmpty(queryJson["enabledMark"].ToString()))
                                     {
-                                        iQuery = iQuery.Where(t =>t.EnabledMark == queryJson["enabledMark"].GetValue<int>());
+                                        iQuery = iQuery.Where(t =>t.Enabled == queryJson["enabledMark"].GetValue<int>());
                                     }
                                 
                     

@@ -1,9 +1,7 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Extention;
-using Jalrano.Filter;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Infrastructure.Service;
+using Jalrano.AdminApplication.Json;
 using Jalrano.Models;
-using Jalrano.Tool;
 using Microsoft.EntityFrameworkCore;
 
 namespace Jalrano.AdminApplication.DataItem
@@ -13,10 +11,10 @@ namespace Jalrano.AdminApplication.DataItem
         public DataItemService(BaseDbContext dbContext) : base(dbContext)
         {
         }
-        public async Task<DataItemEntity> GetEntity(string keyValue) => await Find().FirstOrDefaultAsync(t => t.ItemId == keyValue);
+        public async Task<DataItemEntity> GetEntity(string keyValue) => await Find().FirstOrDefaultAsync(t => t.Id == keyValue);
         public async Task<int> SaveForm(DataItemEntity entity)
         {
-            if (string.IsNullOrEmpty(entity.ItemId))
+            if (string.IsNullOrEmpty(entity.Id))
             {
                 entity.CreateDate = DateTime.Now;
                 entity.ModifyDate = DateTime.Now;
@@ -29,7 +27,7 @@ namespace Jalrano.AdminApplication.DataItem
         {
             foreach (var item in list)
             {
-                if (string.IsNullOrEmpty(item.ItemId))
+                if (string.IsNullOrEmpty(item.Id))
                 {
                     item.CreateDate = DateTime.Now;
                     item.ModifyDate = DateTime.Now;
@@ -45,13 +43,13 @@ namespace Jalrano.AdminApplication.DataItem
         }
         public async Task<int> Remove(string id)
         {
-            var deleEntity = await Find().FirstOrDefaultAsync(t => t.ItemId == id);
+            var deleEntity = await Find().FirstOrDefaultAsync(t => t.Id == id);
             ArgumentNullException.ThrowIfNull(deleEntity, nameof(id));
             return await RemoveAsync(deleEntity);
         }
         public async Task<int> Remove(List<string> ids)
         {
-            var removeList = await Find().Where(t => ids.Contains(t.ItemId)).ToListAsync();
+            var removeList = await Find().Where(t => ids.Contains(t.Id)).ToListAsync();
             if (removeList.Count == 0)
                 return 0;
             return await RemoveRangeAsync(removeList);
@@ -94,7 +92,7 @@ namespace Jalrano.AdminApplication.DataItem
 					}
                     if (pObj["enabledMark"] != null && !string.IsNullOrEmpty(pObj["enabledMark"].ToString()))
                     {
-						iQuery=iQuery.Where(t => t.EnabledMark == pObj["enabledMark"].GetValue<int>());
+						iQuery=iQuery.Where(t => t.Enabled == pObj["enabledMark"].GetValue<int>());
 					}
                     if (pObj["description"] != null && !string.IsNullOrEmpty(pObj["description"].ToString()))
                     {

@@ -1,5 +1,6 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Infrastructure.Service;
+using Jalrano.AdminApplication.Json;
 using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 
@@ -13,12 +14,12 @@ public class DepartmentService : BaseEntityService<DepartmentEntity>,IService
 
     public async Task<DepartmentEntity> GetEntity(string keyValue)
     {
-        return await base.Find().FirstOrDefaultAsync(t => t.DepartmentId == keyValue);
+        return await base.Find().FirstOrDefaultAsync(t => t.Id == keyValue);
     }
 
     public async Task<int> SaveForm(DepartmentEntity entity)
     {
-        if (string.IsNullOrEmpty(entity.DepartmentId))
+        if (string.IsNullOrEmpty(entity.Id))
         {
             return await base.AddAsync(entity);
         }
@@ -34,7 +35,7 @@ public class DepartmentService : BaseEntityService<DepartmentEntity>,IService
         
         foreach (var item in list)
         {
-            if (string.IsNullOrEmpty(item.DepartmentId))
+            if (string.IsNullOrEmpty(item.Id))
             {
                 item.CreateDate = DateTime.Now;
                 await this._context.AddAsync(item);
@@ -50,14 +51,14 @@ public class DepartmentService : BaseEntityService<DepartmentEntity>,IService
 
     public async Task<int> Remove(string id)
     {
-        var entity = await base.Find().FirstOrDefaultAsync(t => t.DepartmentId == id);
+        var entity = await base.Find().FirstOrDefaultAsync(t => t.Id == id);
         ArgumentNullException.ThrowIfNull(entity, nameof(id));
         return await base.RemoveAsync(entity);
     }
 
     public async Task<int> Remove(List<string> ids)
     {
-        var data = await base.Find().Where(t => ids.Contains(t.DepartmentId)).ToListAsync();
+        var data = await base.Find().Where(t => ids.Contains(t.Id)).ToListAsync();
         if(data.Count == 0) return 0;
         return await base.RemoveRangeAsync(data);
     }
@@ -169,7 +170,7 @@ public class DepartmentService : BaseEntityService<DepartmentEntity>,IService
                     
                                     if (queryJson["enabledMark"]!=null && !string.IsNullOrEmpty(queryJson["enabledMark"].ToString()))
                                     {
-                                        iQuery = iQuery.Where(t =>t.EnabledMark == queryJson["enabledMark"].GetValue<int>());
+                                        iQuery = iQuery.Where(t =>t.Enabled == queryJson["enabledMark"].GetValue<int>());
                                     }
                                 
                     

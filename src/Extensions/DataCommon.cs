@@ -4,9 +4,9 @@ using System.Text.Json.Nodes;
 using static Dapper.SqlMapper;
 namespace Jalrano.AdminApplication.Extensions
 {
-    public class DataCommon
+    public static class DataCommon
     {
-        public static DateRangeModel GetDate(JsonNode jsonNode)
+        public static DateRangeModel GetDate(this JsonNode jsonNode)
         {
             DateRangeModel dateRange = new DateRangeModel();
             var array = jsonNode as JsonArray;

@@ -1,5 +1,6 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Infrastructure.Service;
+using Jalrano.AdminApplication.Json;
 using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 
@@ -13,19 +14,19 @@ namespace Jalrano.AdminApplication.Module
         }
         public async Task<int> Enabled(string keyValue)
         {
-            var entity = await Find().FirstOrDefaultAsync(t => t.ModuleId == keyValue);
+            var entity = await Find().FirstOrDefaultAsync(t => t.Id == keyValue);
             ArgumentNullException.ThrowIfNull(entity, nameof(keyValue));
-            entity.EnabledMark = entity.EnabledMark == 1 ? 0 : 1;
+            entity.Enabled = entity.Enabled == 1 ? 0 : 1;
             return await SaveForm(entity);
         }
         public async Task<ModuleEntity?> GetEntity(string keyValue)
         {
-            return await Find().FirstOrDefaultAsync(t => t.ModuleId == keyValue);
+            return await Find().FirstOrDefaultAsync(t => t.Id == keyValue);
         }
         /// <param name="entity">菜单对象</param>
         public async Task<int> SaveForm(ModuleEntity entity)
         {
-            if (string.IsNullOrEmpty(entity.ModuleId))
+            if (string.IsNullOrEmpty(entity.Id))
             {
                 entity.DeleteMark = 0;
                 return await AddAsync(entity);
@@ -38,11 +39,11 @@ namespace Jalrano.AdminApplication.Module
         {
             foreach (var item in list)
             {
-                if (string.IsNullOrEmpty(item.ModuleId))
+                if (string.IsNullOrEmpty(item.Id))
                 {
                     item.CreateDate = DateTime.Now;
                     item.DeleteMark = 0;
-                    item.EnabledMark = 1;
+                    item.Enabled = 1;
                     item.ModifyDate = DateTime.Now;
                     await _context.AddAsync(item);
                 }
@@ -60,20 +61,20 @@ namespace Jalrano.AdminApplication.Module
         {
             var list = await Find().Where(t => t.ParentId == id).ToListAsync();
             _context.RemoveRange(list);
-            _context.Remove(await Find().Where(t => t.ModuleId == id).FirstAsync());
+            _context.Remove(await Find().Where(t => t.Id == id).FirstAsync());
             return await _context.SaveChangesAsync();
         }
         /// <param name="id">主键值</param>
         public async Task<int> Remove(string id)
         {
-            var entity = await Find().FirstOrDefaultAsync(t => t.ModuleId == id);
+            var entity = await Find().FirstOrDefaultAsync(t => t.Id == id);
             ArgumentNullException.ThrowIfNull(entity, nameof(id));
             return await RemoveAsync(entity);
         }
         /// <param name="ids">主键值集合</param>
         public async Task<int> Remove(List<string> ids)
         {
-            var entityList = await Find().Where(t => ids.Contains(t.ModuleId)).ToListAsync();
+            var entityList = await Find().Where(t => ids.Contains(t.Id)).ToListAsync();
             if (entityList.Count == 0) return 0;
             return await RemoveRangeAsync(entityList);
         }
@@ -134,7 +135,7 @@ namespace Jalrano.AdminApplication.Module
                     }
                     if (queryJo["enabledMark"] != null && !string.IsNullOrEmpty(queryJo["enabledMark"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.EnabledMark == queryJo["enabledMark"].GetValue<int>());
+                        iQuery = iQuery.Where(t => t.Enabled == queryJo["enabledMark"].GetValue<int>());
                     }
                     if (queryJo["description"] != null && !string.IsNullOrEmpty(queryJo["description"].ToString()))
                     {
@@ -177,7 +178,7 @@ namespace Jalrano.AdminApplication.Module
         /// </summary>
         public async Task<List<ModuleEntity>> GetModuleEnableList()
         {
-            return await Find().AsNoTracking().Where(t => t.EnabledMark == 1 && t.DeleteMark == 0).ToListAsync();
+            return await Find().AsNoTracking().Where(t => t.Enabled == 1 && t.DeleteMark == 0).ToListAsync();
         }
     }
 }

@@ -1,5 +1,6 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Infrastructure.Service;
+using Jalrano.AdminApplication.Json;
 using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 
@@ -13,12 +14,12 @@ namespace Jalrano.AdminApplication.ModuleButton
         }
         public async Task<ModuleButtonEntity?> GetEntity(string keyValue)
         {
-            return await Find().FirstOrDefaultAsync(t => t.ModuleButtonId == keyValue);
+            return await Find().FirstOrDefaultAsync(t => t.Id == keyValue);
         }
         /// <param name="entity">菜单按钮实体</param>
         public async Task<int> SaveForm(ModuleButtonEntity entity)
         {
-            if (string.IsNullOrEmpty(entity.ModuleButtonId))
+            if (string.IsNullOrEmpty(entity.Id))
             {
                 return await AddAsync(entity);
             }
@@ -30,7 +31,7 @@ namespace Jalrano.AdminApplication.ModuleButton
         {
             foreach (var item in list)
             {
-                if (string.IsNullOrEmpty(item.ModuleButtonId))
+                if (string.IsNullOrEmpty(item.Id))
                 {
                     await _context.AddAsync(item);
                 }
@@ -45,14 +46,14 @@ namespace Jalrano.AdminApplication.ModuleButton
         /// <param name="id">主键值</param>
         public async Task<int> Remove(string id)
         {
-            var entity = await Find().FirstOrDefaultAsync(t => t.ModuleButtonId == id);
+            var entity = await Find().FirstOrDefaultAsync(t => t.Id == id);
             ArgumentNullException.ThrowIfNull(entity, nameof(id));
             return await RemoveAsync(entity);
         }
         /// <param name="ids">主键值集合</param>
         public async Task<int> Remove(List<string> ids)
         {
-            var entityList = await Find().Where(t => ids.Contains(t.ModuleButtonId)).ToListAsync();
+            var entityList = await Find().Where(t => ids.Contains(t.Id)).ToListAsync();
             if (entityList.Count == 0) return 0;
             return await RemoveRangeAsync(entityList);
         }

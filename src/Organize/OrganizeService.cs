@@ -1,5 +1,6 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Infrastructure.Service;
+using Jalrano.AdminApplication.Json;
 using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 
@@ -13,7 +14,7 @@ namespace Jalrano.AdminApplication.Organize
 
         public async Task<OrganizeEntity> GetEntity(string keyValue)
         {
-            return await this.Find().FirstOrDefaultAsync(t => t.OrganizeId == keyValue);
+            return await this.Find().FirstOrDefaultAsync(t => t.Id == keyValue);
         }
         /// <summary>
         /// 单表
@@ -22,7 +23,7 @@ namespace Jalrano.AdminApplication.Organize
         /// <returns></returns>
         public async Task<int> SaveForm(OrganizeEntity entity)
         {
-            if (string.IsNullOrEmpty(entity.OrganizeId))
+            if (string.IsNullOrEmpty(entity.Id))
             {
                 return await this.AddAsync(entity);
             }
@@ -40,7 +41,7 @@ namespace Jalrano.AdminApplication.Organize
         {
             foreach (var entity in list)
             {
-                if (string.IsNullOrEmpty(entity.OrganizeId))
+                if (string.IsNullOrEmpty(entity.Id))
                 {
                     entity.CreateDate = System.DateTime.Now;
                     await this._context.AddAsync(entity);
@@ -60,13 +61,13 @@ namespace Jalrano.AdminApplication.Organize
         /// <returns></returns>
         public async Task<int> Remove(string id)
         {
-            var entity = await this.Find().FirstOrDefaultAsync(t => t.OrganizeId == id);
+            var entity = await this.Find().FirstOrDefaultAsync(t => t.Id == id);
             ArgumentNullException.ThrowIfNull(entity, nameof(id));
             return await this.RemoveAsync(entity);
         }
         public async Task<int> Remove(List<string> ids)
         {
-            var entitys = await this.Find().Where(t => ids.Contains(t.OrganizeId)).ToListAsync();
+            var entitys = await this.Find().Where(t => ids.Contains(t.Id)).ToListAsync();
             if (entitys.Count == 0)
             {
                 return 0;
@@ -173,7 +174,7 @@ namespace Jalrano.AdminApplication.Organize
                     }
                     if (conditionJson["enabledMark"] != null && !string.IsNullOrEmpty(conditionJson["enabledMark"].ToString()))
                     {
-                        iQuery = iQuery.Where(t => t.EnabledMark == conditionJson["enabledMark"].GetValue<int>());
+                        iQuery = iQuery.Where(t => t.Enabled == conditionJson["enabledMark"].GetValue<int>());
                     }
                     if (conditionJson["description"] != null && !string.IsNullOrEmpty(conditionJson["description"].ToString()))
                     {

@@ -1,12 +1,12 @@
 using Cysharp.Text;
-using Jalrano.AdminApplication.Code;
 using Jalrano.AdminApplication.Entity;
+using Jalrano.AdminApplication.Infrastructure.Service;
 using Jalrano.AdminApplication.Extensions;
 using Jalrano.AdminApplication.Model;
 using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 using System.Text.Json.Nodes;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Json;
 
 namespace Jalrano.AdminApplication.Role;
 public class RoleService : BaseEntityService<RoleEntity>, IService
@@ -20,7 +20,7 @@ public class RoleService : BaseEntityService<RoleEntity>, IService
     /// <returns></returns>
     public async Task<RoleEntity> GetEntity(string keyValue)
     {
-        return await Find().Where(t => t.RoleId == keyValue).FirstOrDefaultAsync();
+        return await Find().Where(t => t.Id == keyValue).FirstOrDefaultAsync();
     }
     /// <summary>
     /// 保存表单（新增、修改）
@@ -30,7 +30,7 @@ public class RoleService : BaseEntityService<RoleEntity>, IService
     public async Task<int> SaveForm(RoleEntity entity)
     {
         //新增
-        if (string.IsNullOrEmpty(entity.RoleId))
+        if (string.IsNullOrEmpty(entity.Id))
         {
             entity.CreateDate = DateTime.Now;
             entity.ModifyDate = DateTime.Now;
@@ -48,7 +48,7 @@ public class RoleService : BaseEntityService<RoleEntity>, IService
     {
         foreach (var item in list)
         {
-            if (string.IsNullOrEmpty(item.RoleId))
+            if (string.IsNullOrEmpty(item.Id))
             {
                 item.CreateDate = DateTime.Now;
                 item.ModifyDate = DateTime.Now;
@@ -67,7 +67,7 @@ public class RoleService : BaseEntityService<RoleEntity>, IService
     /// <returns></returns>
     public async Task<int> Remove(string id)
     {
-        var entity = await Find().Where(t => t.RoleId == id).FirstOrDefaultAsync();
+        var entity = await Find().Where(t => t.Id == id).FirstOrDefaultAsync();
         ArgumentNullException.ThrowIfNull(entity, nameof(id));
         return await this.RemoveAsync(entity);
     }
@@ -78,7 +78,7 @@ public class RoleService : BaseEntityService<RoleEntity>, IService
     /// <returns></returns>
     public async Task<int> Remove(List<string> ids)
     {
-        var data = await Find().Where(t => ids.Contains(t.RoleId)).ToListAsync();
+        var data = await Find().Where(t => ids.Contains(t.Id)).ToListAsync();
         if (data.Count == 0) { return 0; }
         return await this.RemoveRangeAsync(data);
     }
@@ -119,7 +119,7 @@ public class RoleService : BaseEntityService<RoleEntity>, IService
             }
             if (querydata["enabledMark"] != null && !string.IsNullOrEmpty(querydata["enabledMark"].ToString()))
             {
-                iQuery = iQuery.Where(t => t.EnabledMark == querydata["enabledMark"].GetValue<int>());
+                iQuery = iQuery.Where(t => t.Enabled == querydata["enabledMark"].GetValue<int>());
             }
             if (querydata["description"] != null && !string.IsNullOrEmpty(querydata["description"].ToString()))
             {

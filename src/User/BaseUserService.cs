@@ -1,6 +1,6 @@
 using Cysharp.Text;
-using Jalrano.AdminApplication.Code;
 using Jalrano.AdminApplication.Entity;
+using Jalrano.AdminApplication.Infrastructure.Service;
 using Jalrano.AdminApplication.Extensions;
 using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
@@ -20,7 +20,7 @@ public class BaseUserService : BaseEntityService<BaseUserEntity>, IService
     /// <returns></returns>
     public async Task<BaseUserEntity> GetEntity(string keyValue)
     {
-        return await Find().Where(t => t.UserId == keyValue).FirstOrDefaultAsync();
+        return await Find().Where(t => t.Id == keyValue).FirstOrDefaultAsync();
     }
     /// <summary>
     /// 禁用启用用户
@@ -29,9 +29,9 @@ public class BaseUserService : BaseEntityService<BaseUserEntity>, IService
     /// <returns></returns>
     public async Task<int> Enabled(string keyValue)
     {
-        var user = await Find().Where(t => t.UserId == keyValue).FirstOrDefaultAsync();
+        var user = await Find().Where(t => t.Id == keyValue).FirstOrDefaultAsync();
         ArgumentNullException.ThrowIfNull(user, nameof(keyValue));
-        user.EnabledMark = user.EnabledMark == 1 ? 0 : 1;
+        user.Enabled = user.Enabled == 1 ? 0 : 1;
         return await this.SaveForm(user);
     }
 
@@ -43,7 +43,7 @@ public class BaseUserService : BaseEntityService<BaseUserEntity>, IService
     public async Task<int> SaveForm(BaseUserEntity entity)
     {
         //新增
-        if (string.IsNullOrEmpty(entity.UserId))
+        if (string.IsNullOrEmpty(entity.Id))
         {
             entity.CreateDate = DateTime.Now;
             entity.ModifyDate = DateTime.Now;
@@ -61,7 +61,7 @@ public class BaseUserService : BaseEntityService<BaseUserEntity>, IService
     {
         foreach (var item in list)
         {
-            if (string.IsNullOrEmpty(item.UserId))
+            if (string.IsNullOrEmpty(item.Id))
             {
                 item.CreateDate = DateTime.Now;
                 await _context.AddAsync(item);
@@ -79,7 +79,7 @@ public class BaseUserService : BaseEntityService<BaseUserEntity>, IService
     /// <returns></returns>
     public async Task<int> Remove(string id)
     {
-        var entity = await Find().Where(t => t.UserId == id).FirstOrDefaultAsync();
+        var entity = await Find().Where(t => t.Id == id).FirstOrDefaultAsync();
         ArgumentNullException.ThrowIfNull(entity, nameof(id));
         return await this.RemoveAsync(entity);
     }
@@ -90,7 +90,7 @@ public class BaseUserService : BaseEntityService<BaseUserEntity>, IService
     /// <returns></returns>
     public async Task<int> Remove(List<string> ids)
     {
-        var data = await Find().Where(t => ids.Contains(t.UserId)).ToListAsync();
+        var data = await Find().Where(t => ids.Contains(t.Id)).ToListAsync();
         if (data.Count == 0) { return 0; }
         return await this.RemoveRangeAsync(data);
     }

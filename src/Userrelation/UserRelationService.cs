@@ -1,8 +1,8 @@
 using Jalrano.AdminApplication.Entity;
+using Jalrano.AdminApplication.Infrastructure.Service;
 using Jalrano.AdminApplication.Extensions;
 using Jalrano.Models;
-using Jalrano.Json;
-using Jalrano.Data;
+using Jalrano.AdminApplication.Json;
 using Microsoft.EntityFrameworkCore;
 using System.Text.Json.Nodes;
 
@@ -20,7 +20,7 @@ namespace Jalrano.AdminApplication.Userrelation
         /// <returns></returns>
         public async Task<UserRelationEntity> GetEntity(string keyValue)
         {
-            return await Find().Where(t => t.UserRelationId == keyValue).FirstOrDefaultAsync();
+            return await Find().Where(t => t.Id == keyValue).FirstOrDefaultAsync();
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace Jalrano.AdminApplication.Userrelation
         /// <returns></returns>
         public async Task<int> SaveForm(UserRelationEntity entity)
         {
-            if (string.IsNullOrEmpty(entity.UserRelationId))
+            if (string.IsNullOrEmpty(entity.Id))
             {
                 return await this.AddAsync(entity);
             }
@@ -45,7 +45,7 @@ namespace Jalrano.AdminApplication.Userrelation
         {
             foreach (var item in list)
             {
-                if (string.IsNullOrEmpty(item.UserId))
+                if (string.IsNullOrEmpty(item.Id))
                 {
                     item.CreateDate = DateTime.Now;
                     await _context.AddAsync(item);

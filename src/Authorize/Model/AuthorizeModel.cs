@@ -54,7 +54,7 @@ namespace Jalrano.AdminApplication.Authorize.Model
         {
             AuthorizeEntity entity = new AuthorizeEntity
             {
-                AuthorizeId = AuthorizeId,
+                Id = AuthorizeId,
                 Category = Category,
                 ObjectId = ObjectId,
                 ItemType = ItemType,

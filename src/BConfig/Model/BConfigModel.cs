@@ -5,7 +5,7 @@ namespace Jalrano.AdminApplication.BConfig.Model
 {
     public class BConfigModel
     {
-        public int Id { get; set; }
+        public string Id { get; set; }
 
         /// <summary>
         /// Key
@@ -38,7 +38,7 @@ namespace Jalrano.AdminApplication.BConfig.Model
         public string ModifyUser { get; set; }
 
         [StringLength(250)]
-        public string Enabled { get; set; }
+        public int Enabled { get; set; }
 
         public float? Sort { get; set; }
 

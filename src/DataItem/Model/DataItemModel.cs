@@ -88,7 +88,7 @@ namespace Jalrano.AdminApplication.DataItem.Model
         {
             DataItemEntity entity = new DataItemEntity
             {
-                ItemId = ItemId,
+                Id = ItemId,
                 ParentId = ParentId,
                 ItemCode = ItemCode,
                 ItemName = ItemName,
@@ -96,7 +96,7 @@ namespace Jalrano.AdminApplication.DataItem.Model
                 IsNav = IsNav,
                 SortCode = SortCode,
                 DeleteMark = DeleteMark,
-                EnabledMark = EnabledMark,
+                Enabled = EnabledMark,
                 Description = Description,
                 CreateUserId = CreateUserId,
                 CreateUserName = CreateUserName,

@@ -142,7 +142,7 @@ namespace Jalrano.AdminApplication.Department.Model
         {
             return new DepartmentEntity
             {
-                DepartmentId=DepartmentId,
+                Id=DepartmentId,
                 OrganizeId=OrganizeId,
                 ParentId=ParentId,
                 EnCode=EnCode,
@@ -158,7 +158,7 @@ namespace Jalrano.AdminApplication.Department.Model
                 Layer=Layer,
                 SortCode=SortCode,
                 DeleteMark=DeleteMark,
-                EnabledMark=EnabledMark,
+                Enabled=EnabledMark,
                 Description=Description,
                 CreateUserId=CreateUserId,
                 CreateUserName=CreateUserName,

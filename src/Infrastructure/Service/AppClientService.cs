@@ -1,17 +1,14 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.AdminApplication.Infrastructure.Cache;
 using Jalrano.AdminApplication.Infrastructure.Interface;
 using Jalrano.AdminApplication.Json;
-using Jalrano.Enum;
-using Jalrano.Model;
-using Jalrano.Offices;
+using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 
 namespace Jalrano.AdminApplication.Infrastructure.Service
 {
     public class AppClientService : BaseEntityService<AppClientEntity>, IService
     {
-        public AppClientService(AdminDbContext context) : base(context)
+        public AppClientService(BaseDbContext context) : base(context)
         {
 
         }

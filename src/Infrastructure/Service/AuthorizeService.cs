@@ -1,10 +1,7 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.AdminApplication.Infrastructure.Cache;
 using Jalrano.AdminApplication.Infrastructure.Interface;
 using Jalrano.AdminApplication.Json;
-using Jalrano.Enum;
-using Jalrano.Model;
-using Jalrano.Offices;
+using Jalrano.Models;
 using Dapper;
 using Microsoft.EntityFrameworkCore;
 using System.Data;
@@ -14,7 +11,7 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
 {
     public class AuthorizeService:BaseEntityService<AuthorizeEntity>,IService
     {
-        public AuthorizeService(AdminDbContext dbContext) : base(dbContext)
+        public AuthorizeService(BaseDbContext dbContext) : base(dbContext)
         {
         }
         /// <summary>

@@ -1,17 +1,14 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.AdminApplication.Infrastructure.Cache;
 using Jalrano.AdminApplication.Infrastructure.Interface;
 using Jalrano.AdminApplication.Json;
-using Jalrano.Enum;
-using Jalrano.Model;
-using Jalrano.Offices;
+using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 
 namespace Jalrano.AdminApplication.Infrastructure.Service
 {
     public class BConfigService : BaseEntityService<BConfigEntity>, IService
     {
-        public BConfigService(AdminDbContext dbContext) : base(dbContext)
+        public BConfigService(BaseDbContext dbContext) : base(dbContext)
         {
         }
     }

@@ -8,8 +8,8 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
 {
     public class BaseEntityService<T> : IService where T : Entity.BaseEntity
     {
-        protected readonly AdminDbContext _context;
-        public BaseEntityService(AdminDbContext context)
+        protected readonly BaseDbContext _context;
+        public BaseEntityService(BaseDbContext context)
         {
             _context = context;
         }
@@ -17,7 +17,7 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
         {
             return _context.Database.GetDbConnection();
         }
-        public AdminDbContext Context()
+        public BaseDbContext Context()
         {
             return _context;
         }

@@ -7,7 +7,7 @@
 using Jalrano.AdminApplication.Entity;
 using Jalrano.AdminApplication.Infrastructure.Interface;
 using Jalrano.AdminApplication.Json;
-using Jalrano.Model;
+using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Linq;
@@ -19,7 +19,7 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
     {
         private readonly OrganizeService organizeService;
         private readonly RoleService roleService;
-        public BaseUserService(AdminDbContext dbContext, OrganizeService organizeService, RoleService roleService) : base(dbContext)
+        public BaseUserService(BaseDbContext dbContext, OrganizeService organizeService, RoleService roleService) : base(dbContext)
         {
             this.organizeService = organizeService;
             this.roleService = roleService;

@@ -5,15 +5,15 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Jalrano.AdminApplication.Entity;
 using Jalrano.AdminApplication.Infrastructure.Interface;
-using Jalrano.Model;
+using Jalrano.Models;
 using Jalrano.AdminApplication.Json;
 
 namespace Jalrano.AdminApplication.Infrastructure.Service
 {
     public class DataItemDetailService : BaseEntityService<DataItemDetailEntity>, IService
     {
-        private readonly AdminDbContext dbContext;
-        public DataItemDetailService(AdminDbContext dbContext) : base(dbContext)
+        private readonly BaseDbContext dbContext;
+        public DataItemDetailService(BaseDbContext dbContext) : base(dbContext)
         {
             this.dbContext = dbContext;
         }

@@ -4,14 +4,14 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Jalrano.AdminApplication.Entity;
 using Jalrano.AdminApplication.Infrastructure.Interface;
-using Jalrano.Model;
+using Jalrano.Models;
 using Jalrano.AdminApplication.Json;
 
 namespace Jalrano.AdminApplication.Infrastructure.Service
 {
     public class DataItemService : BaseEntityService<DataItemEntity>, IService
     {
-        public DataItemService(AdminDbContext dbContext) : base(dbContext)
+        public DataItemService(BaseDbContext dbContext) : base(dbContext)
         {
 
         }

@@ -1,5 +1,5 @@
 using Jalrano.AdminApplication.Entity;
-using Jalrano.Model;
+using Jalrano.Models;
 using Dapper;
 using Microsoft.EntityFrameworkCore;
 using System.Text.Json;
@@ -12,7 +12,7 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
 {
     public class ModuleButtonService : BaseEntityService<ModuleButtonEntity>, IService
     {
-        public ModuleButtonService(AdminDbContext dbContext) : base(dbContext)
+        public ModuleButtonService(BaseDbContext dbContext) : base(dbContext)
         {
         }
 

@@ -1,7 +1,7 @@
 using Jalrano.AdminApplication.Entity;
 using Jalrano.AdminApplication.Infrastructure.Interface;
 using Jalrano.AdminApplication.Json;
-using Jalrano.Model;
+using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 using System.Text.Json;
 
@@ -9,7 +9,7 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
 {
     public class ModuleService : BaseEntityService<ModuleEntity>, IService
     {
-        public ModuleService(AdminDbContext dbContext) : base(dbContext)
+        public ModuleService(BaseDbContext dbContext) : base(dbContext)
         {
         }
 

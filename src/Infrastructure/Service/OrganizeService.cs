@@ -1,7 +1,7 @@
 using Jalrano.AdminApplication.Entity;
 using Jalrano.AdminApplication.Infrastructure.Interface;
 using Jalrano.AdminApplication.Json;
-using Jalrano.Model;
+using Jalrano.Models;
 using Microsoft.EntityFrameworkCore; 
 
 namespace Jalrano.AdminApplication.Infrastructure.Service;
@@ -10,7 +10,7 @@ namespace Jalrano.AdminApplication.Infrastructure.Service;
 /// </summary>
 public class OrganizeService : BaseEntityService<OrganizeEntity>, IService
 {
-    public OrganizeService(AdminDbContext dbContext) : base(dbContext)
+    public OrganizeService(BaseDbContext dbContext) : base(dbContext)
     {
     }
 

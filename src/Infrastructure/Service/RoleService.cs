@@ -10,13 +10,13 @@ namespace Jalrano.AdminApplication.Infrastructure.Service;
 /// </summary>
 public class RoleService : BaseEntityService<RoleEntity>, IService
 {
-    public RoleService(AdminDbContext dbContext) : base(dbContext)
+    public RoleService(BaseDbContext dbContext) : base(dbContext)
     {
     }
 
     #region  后台管理
 
-    public async Task<Jalrano.Model.QueryResult> GetPaginaList(Jalrano.Model.Pagination pagination)
+    public async Task<Jalrano.Models.QueryResult> GetPaginaList(Jalrano.Models.Pagination pagination)
     {
         var iQuery = Find();
         if (!string.IsNullOrEmpty(pagination.ConditionJson) && pagination.ConditionJson != "")
@@ -49,7 +49,7 @@ public class RoleService : BaseEntityService<RoleEntity>, IService
         }
         var count = await iQuery.CountAsync();
         iQuery = iQuery.OrderBy(t => t.ModifyDate).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
-        return new Jalrano.Model.QueryResult
+        return new Jalrano.Models.QueryResult
         {
             Data = await iQuery.ToListAsync(),
             Count = count

@@ -10,12 +10,12 @@ namespace Jalrano.AdminApplication.Infrastructure.Service;
 /// </summary>
 public class UserRelationService : BaseEntityService<UserRelationEntity>, IService
 {
-    public UserRelationService(AdminDbContext dbContext) : base(dbContext)
+    public UserRelationService(BaseDbContext dbContext) : base(dbContext)
     {
     }
 
     #region  后台管理
-    public async Task<Jalrano.Model.QueryResult> GetPaginaList(Jalrano.Model.Pagination pagination)
+    public async Task<Jalrano.Models.QueryResult> GetPaginaList(Jalrano.Models.Pagination pagination)
     {
         var iQuery = Find();
         if (!string.IsNullOrEmpty(pagination.ConditionJson) && pagination.ConditionJson != "")
@@ -40,7 +40,7 @@ public class UserRelationService : BaseEntityService<UserRelationEntity>, IServi
         }
         var count = await iQuery.CountAsync();
         iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
-        return new Jalrano.Model.QueryResult
+        return new Jalrano.Models.QueryResult
         {
             Data = await iQuery.ToListAsync(),
             Count = count

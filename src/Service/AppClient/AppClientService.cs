@@ -1,6 +1,7 @@
 using Jalrano.AdminApplication.Entity;
+using Jalrano.AdminApplication.Infrastructure.Service;
 using Jalrano.AdminApplication.Extensions;
-using Jalrano.Json;
+using Jalrano.AdminApplication.Json;
 using Jalrano.Models;
 using Microsoft.EntityFrameworkCore;
 using System.Text.Json;
@@ -18,7 +19,7 @@ namespace Jalrano.AdminApplication.Service.AppClient
         /// <summary> 获取应用客户端信息 </summary>
         /// <param name="keyValue"></param>
         /// <returns></returns>
-        public async Task<AppClientEntity> GetEntity(int keyValue)
+        public async Task<AppClientEntity> GetEntity(string keyValue)
         {
             return await Find().Where(t => t.Id == keyValue).FirstOrDefaultAsync();
         }
@@ -27,7 +28,7 @@ namespace Jalrano.AdminApplication.Service.AppClient
         /// <param name="entity">应用客户端实体</param>
         public async Task<int> SaveForm(AppClientEntity entity)
         {
-            if (entity.Id == 0)
+            if (string.IsNullOrEmpty(entity.Id))
             {
                 entity.CreateDate = DateTime.Now;
                 return await AddAsync(entity);
@@ -43,7 +44,7 @@ namespace Jalrano.AdminApplication.Service.AppClient
           
             foreach (var item in list)
             {
-                if (item.Id == 0)
+                if (string.IsNullOrEmpty(item.Id))
                 {
                     item.CreateDate = DateTime.Now;
                     await _context.AddAsync(item);
@@ -56,14 +57,14 @@ namespace Jalrano.AdminApplication.Service.AppClient
             return await _context.SaveChangesAsync();
         }
 
-        public async Task<int> Remove(int id)
+        public async Task<int> Remove(string id)
         {
             var entity = await Find().Where(t => t.Id == id).FirstOrDefaultAsync();
             ArgumentNullException.ThrowIfNull(entity, nameof(id));
             return await RemoveAsync(entity);
         }
 
-        public async Task<int> Remove(List<int> ids)
+        public async Task<int> Remove(List<string> ids)
         {
             var entitys = await Find().Where(t => ids.Contains(t.Id)).ToListAsync();
             if (entitys.Count == 0)

@@ -63,9 +63,9 @@ public class ModuleController(ModuleService moduleService) : VelteNo.Host.Contro
     public async Task<ResultValue> RoutesList()
     {
         ResultValue result = ResultValue.Current;
-        // A module appears only when EnabledMark equals 1 and DeleteMark equals 0; any other flag
+        // A module appears only when Enabled equals 1 and DeleteMark equals 0; any other flag
         // value hides it from the routes.
-        result.Data = await moduleService.Find().Where(t => t.EnabledMark == 1 && t.DeleteMark == 0).OrderBy(t => t.SortCode).ToListAsync();
+        result.Data = await moduleService.Find().Where(t => t.Enabled == 1 && t.DeleteMark == 0).OrderBy(t => t.SortCode).ToListAsync();
         return result;
     }
     /// <summary>

@@ -68,14 +68,14 @@ public class OrganizeController
     public async Task<ResultValue> SaveFormAsync(OrganizeEntity entity)
     {
         ResultValue result = ResultValue.Current;
-        // With a null or empty OrganizeId there is no id to match roles on, so only the department
+        // With a null or empty Id there is no id to match roles on, so only the department
         // save runs.
-        if (!string.IsNullOrEmpty(entity.OrganizeId))
+        if (!string.IsNullOrEmpty(entity.Id))
         {
             // Every role whose OrganizeId matches gets OrganizeName set to the department's
             // FullName, which keeps the name stored on roles in step with the department. An empty
             // result still calls SaveForm with an empty list.
-            List<RoleEntity> role = await roleService.Find().Where(t => t.OrganizeId == entity.OrganizeId).ToListAsync();
+            List<RoleEntity> role = await roleService.Find().Where(t => t.OrganizeId == entity.Id).ToListAsync();
             role.ForEach(t => t.OrganizeName = entity.FullName);
             await roleService.SaveForm(role);
         }

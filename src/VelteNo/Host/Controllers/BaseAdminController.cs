@@ -1,8 +1,7 @@
 using Cysharp.Text;
 using Jalrano;
 using Jalrano.Models;
-using Jalrano.Json;
-using Jalrano.Web.Authorization;
+using Jalrano.AdminApplication.Json;
 using Jalrano.AdminApplication;
 using Microsoft.AspNetCore.Mvc;
 using System.Text.Json.Nodes;
