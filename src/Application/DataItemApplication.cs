@@ -42,12 +42,12 @@ namespace Jalrano.AdminApplication.Application
         }
 
         /// <summary>
-        /// Deletes detail rows whose ParentId equals keyValue, then the item's direct child items,
+        /// Deletes the item's detail rows (ItemId equals keyValue), then the item's direct child items,
         /// then the item itself; deeper descendants are not visited, and the result is always 1.
         /// </summary>
         public async Task<int> Remove(string keyValue)
         {
-            var detailEntity = await dataItemDetailService.Find().Where(t => t.ParentId == keyValue).ToListAsync();
+            var detailEntity = await dataItemDetailService.Find().Where(t => t.ItemId == keyValue).ToListAsync();
             var dataItemList = await dataItemService.Find().Where(t => t.ParentId == keyValue).ToListAsync();
             var entity = await dataItemService.Find().Where(t => t.Id == keyValue).FirstOrDefaultAsync();
 
