@@ -60,8 +60,14 @@ public class AppFactory : WebApplicationFactory<Program>
     {
         var saved = await Client().Send(HttpMethod.Post, "api/admin/User/SaveForm", new { account, password, fullName = account + " name", roleId, enabled = 1 });
         Assert.Equal(200, saved.GetProperty("code").GetInt32());
-        var users = await Client().Send(HttpMethod.Get, "api/admin/User/List");
-        return users.GetProperty("data").EnumerateArray().Single(u => u.GetProperty("account").GetString() == account).GetProperty("id").GetString();
+        return await IdOf(Client(), "api/admin/User/List", account, "account");
+    }
+
+    /// <summary> The Id of the row that a list route answers with the given value in the given field. </summary>
+    public async Task<string> IdOf(HttpClient client, string listPath, string value, string field = "fullName")
+    {
+        var list = await client.Send(HttpMethod.Get, listPath);
+        return list.Data().EnumerateArray().Single(r => r.GetProperty(field).GetString() == value).GetProperty("id").GetString();
     }
 
     /// <summary> Signs in through POST api/admin/Account/Login and returns the token, or null when refused. </summary>
