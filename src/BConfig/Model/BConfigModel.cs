@@ -37,7 +37,6 @@ namespace Jalrano.AdminApplication.BConfig.Model
         [StringLength(250)]
         public string ModifyUser { get; set; }
 
-        [StringLength(250)]
         public int Enabled { get; set; }
 
         public float? Sort { get; set; }
