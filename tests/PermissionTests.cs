@@ -12,8 +12,7 @@ public class PermissionTests(AppFactory app)
     private async Task<string> Module(string name, string parentId = "0", int enabled = 1, int sortCode = 1)
     {
         await app.Client().Send(HttpMethod.Post, "api/admin/Module/SaveForm", new { fullName = name, parentId, enabled, sortCode, menuType = 0 });
-        var list = (await app.Client().Send(HttpMethod.Get, "api/admin/Module/List")).Data();
-        return list.EnumerateArray().Single(m => m.GetProperty("fullName").GetString() == name).GetProperty("id").GetString();
+        return await app.IdOf(app.Client(), "api/admin/Module/List", name);
     }
 
     /// <summary> No route makes a module button, so the test writes it to the database. </summary>
@@ -30,8 +29,7 @@ public class PermissionTests(AppFactory app)
     private async Task<string> Role(string name)
     {
         await app.Client().Send(HttpMethod.Post, "api/admin/Role/SaveForm", new { fullName = name, enabled = 1 });
-        var list = (await app.Client().Send(HttpMethod.Get, "api/admin/Role/List")).Data();
-        return list.EnumerateArray().Single(m => m.GetProperty("fullName").GetString() == name).GetProperty("id").GetString();
+        return await app.IdOf(app.Client(), "api/admin/Role/List", name);
     }
 
     private static JsonElement Node(JsonElement nodes, string text)

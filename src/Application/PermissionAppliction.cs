@@ -160,14 +160,14 @@ namespace Jalrano.AdminApplication.Application
                        await authorizeService.RemoveRangeAsync(exitData);
                     }
                     int Category=(int)(authorizeType);
-                    var items= moduleIds.Select(item=>(item,1)).Concat((moduleButtonIds ?? new List<string>()).Select(item=>(item,2)));
+                    var items= moduleIds.Select(id=>(id,type:1)).Concat((moduleButtonIds ?? new List<string>()).Select(id=>(id,type:2)));
                     var list= items.Select((item,t)=>
                         {
                             return 
                             new AuthorizeEntity
                             {
-                                ItemType=item.Item2,
-                                ItemId=item.item,
+                                ItemType=item.type,
+                                ItemId=item.id,
                                 ObjectId=objectId,
                                 Category=Category,
                                 SortCode=t+1,
