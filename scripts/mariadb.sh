@@ -3,7 +3,7 @@
 # 127.0.0.1:3306 and creates the database and user of src/appsettings.json. The user may create
 # other databases too (the tests make one of their own).
 set -euo pipefail
-if ! command -v mariadbd >/dev/null 2>&1; then
+if ! command -v mariadbd-safe >/dev/null 2>&1; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mariadb-server >/dev/null
 fi
