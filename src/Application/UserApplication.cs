@@ -19,7 +19,7 @@ public class UserApplication(BaseUserService baseUserService, IOperatorHandler o
 {
     public async Task<BaseUserEntity> GetUserEntity(string id)
     {
-        return await baseUserService.FindNoTracking().Where(t => t.Id == id).FirstOrDefaultAsync();
+        return await baseUserService.GetEntity(id);
     }
 
     public async Task<List<BaseUserEntity>> List()
@@ -88,7 +88,7 @@ public class UserApplication(BaseUserService baseUserService, IOperatorHandler o
         {
             throw new Exception("密码不能为空，且两次输入的密码必须一致");
         }
-        var entity = await baseUserService.Find().Where(t => t.Id == model.UserId).FirstOrDefaultAsync();
+        var entity = await baseUserService.GetEntity(model.UserId);
         ArgumentNullException.ThrowIfNull(entity, "参数错误!");
         NewPassword(entity, model.Password);
         return await baseUserService.RevisePassword(entity.Id);
@@ -97,8 +97,7 @@ public class UserApplication(BaseUserService baseUserService, IOperatorHandler o
     /// <summary> 修改当前登录用户密码 </summary>
     public async Task<int> RevisePassword(PassWordModel model)
     {
-        var userId = operatorHandler.Current.UserId;
-        var entity = await baseUserService.Find().Where(t => t.Id == userId).FirstOrDefaultAsync();
+        var entity = await baseUserService.GetEntity(operatorHandler.Current.UserId);
         if (entity.Password != MD5Hash.GetMd5(model.OldPassword + entity.Secretkey))
         {
             throw new Exception("原密码错误");
