@@ -18,17 +18,17 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_AppClient",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Name = table.Column<string>(type: "longtext", nullable: true)
+                    Name = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    AppKey = table.Column<string>(type: "longtext", nullable: true)
+                    AppKey = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    AppSecret = table.Column<string>(type: "longtext", nullable: true)
+                    AppSecret = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -40,18 +40,18 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_AppLog",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Application = table.Column<string>(type: "longtext", nullable: true)
+                    Application = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Logged = table.Column<DateTime>(type: "datetime(6)", nullable: false),
-                    Logger = table.Column<string>(type: "longtext", nullable: true)
+                    Logged = table.Column<DateTime>(nullable: false),
+                    Logger = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Message = table.Column<string>(type: "longtext", nullable: true)
+                    Message = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -63,22 +63,22 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_Authorize",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Category = table.Column<int>(type: "int", nullable: false),
-                    ObjectId = table.Column<string>(type: "longtext", nullable: true)
+                    Category = table.Column<int>(nullable: false),
+                    ObjectId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ItemType = table.Column<int>(type: "int", nullable: false),
-                    ItemId = table.Column<string>(type: "longtext", nullable: true)
+                    ItemType = table.Column<int>(nullable: false),
+                    ItemId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    SortCode = table.Column<int>(type: "int", nullable: false),
-                    CreateUserId = table.Column<string>(type: "longtext", nullable: true)
+                    SortCode = table.Column<int>(nullable: false),
+                    CreateUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserName = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -90,24 +90,24 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_Config",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    BName = table.Column<string>(type: "longtext", nullable: true)
+                    BName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    BValues = table.Column<string>(type: "longtext", nullable: true)
+                    BValues = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    BMark = table.Column<string>(type: "longtext", nullable: true)
+                    BMark = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    BGroup = table.Column<string>(type: "longtext", nullable: true)
+                    BGroup = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUser = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUser = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUser = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUser = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Sort = table.Column<float>(type: "float", nullable: true),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Sort = table.Column<float>(nullable: true),
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -119,31 +119,31 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_DataItem",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ParentId = table.Column<string>(type: "longtext", nullable: true)
+                    ParentId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ItemCode = table.Column<string>(type: "longtext", nullable: true)
+                    ItemCode = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ItemName = table.Column<string>(type: "longtext", nullable: true)
+                    ItemName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    IsTree = table.Column<int>(type: "int", nullable: false),
-                    IsNav = table.Column<int>(type: "int", nullable: false),
-                    SortCode = table.Column<int>(type: "int", nullable: false),
-                    DeleteMark = table.Column<int>(type: "int", nullable: false),
-                    Description = table.Column<string>(type: "longtext", nullable: true)
+                    IsTree = table.Column<int>(nullable: false),
+                    IsNav = table.Column<int>(nullable: false),
+                    SortCode = table.Column<int>(nullable: false),
+                    DeleteMark = table.Column<int>(nullable: false),
+                    Description = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserId = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserName = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserId = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserName = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -155,38 +155,38 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_DataItemDetail",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ItemId = table.Column<string>(type: "longtext", nullable: true)
+                    ItemId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ParentId = table.Column<string>(type: "longtext", nullable: true)
+                    ParentId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ItemCode = table.Column<string>(type: "longtext", nullable: true)
+                    ItemCode = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ItemName = table.Column<string>(type: "longtext", nullable: true)
+                    ItemName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ItemValue = table.Column<string>(type: "longtext", nullable: true)
+                    ItemValue = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    QuickQuery = table.Column<string>(type: "longtext", nullable: true)
+                    QuickQuery = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    SimpleSpelling = table.Column<string>(type: "longtext", nullable: true)
+                    SimpleSpelling = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    IsDefault = table.Column<int>(type: "int", nullable: false),
-                    SortCode = table.Column<int>(type: "int", nullable: false),
-                    DeleteMark = table.Column<int>(type: "int", nullable: false),
-                    Description = table.Column<string>(type: "longtext", nullable: true)
+                    IsDefault = table.Column<int>(nullable: false),
+                    SortCode = table.Column<int>(nullable: false),
+                    DeleteMark = table.Column<int>(nullable: false),
+                    Description = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserId = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserName = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserId = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserName = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -198,48 +198,48 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_Department",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    OrganizeId = table.Column<string>(type: "longtext", nullable: true)
+                    OrganizeId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ParentId = table.Column<string>(type: "longtext", nullable: true)
+                    ParentId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    EnCode = table.Column<string>(type: "longtext", nullable: true)
+                    EnCode = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    FullName = table.Column<string>(type: "longtext", nullable: true)
+                    FullName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ShortName = table.Column<string>(type: "longtext", nullable: true)
+                    ShortName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Nature = table.Column<string>(type: "longtext", nullable: true)
+                    Nature = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ManagerId = table.Column<string>(type: "longtext", nullable: true)
+                    ManagerId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Manager = table.Column<string>(type: "longtext", nullable: true)
+                    Manager = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    OuterPhone = table.Column<string>(type: "longtext", nullable: true)
+                    OuterPhone = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    InnerPhone = table.Column<string>(type: "longtext", nullable: true)
+                    InnerPhone = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Email = table.Column<string>(type: "longtext", nullable: true)
+                    Email = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Fax = table.Column<string>(type: "longtext", nullable: true)
+                    Fax = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Layer = table.Column<int>(type: "int", nullable: false),
-                    SortCode = table.Column<int>(type: "int", nullable: false),
-                    DeleteMark = table.Column<int>(type: "int", nullable: false),
-                    Description = table.Column<string>(type: "longtext", nullable: true)
+                    Layer = table.Column<int>(nullable: false),
+                    SortCode = table.Column<int>(nullable: false),
+                    DeleteMark = table.Column<int>(nullable: false),
+                    Description = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserId = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserName = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserId = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserName = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -251,40 +251,40 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_Module",
                 columns: table => new
                 {
-                    ModuleId = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    ModuleId = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ParentId = table.Column<string>(type: "longtext", nullable: true)
+                    ParentId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    EnCode = table.Column<string>(type: "longtext", nullable: true)
+                    EnCode = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    FullName = table.Column<string>(type: "longtext", nullable: true)
+                    FullName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Icon = table.Column<string>(type: "longtext", nullable: true)
+                    Icon = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    UrlAddress = table.Column<string>(type: "longtext", nullable: true)
+                    UrlAddress = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Target = table.Column<string>(type: "longtext", nullable: true)
+                    Target = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    MenuType = table.Column<int>(type: "int", nullable: false),
-                    AllowExpand = table.Column<int>(type: "int", nullable: false),
-                    IsPublic = table.Column<int>(type: "int", nullable: false),
-                    AllowEdit = table.Column<int>(type: "int", nullable: false),
-                    AllowDelete = table.Column<int>(type: "int", nullable: false),
-                    SortCode = table.Column<int>(type: "int", nullable: false),
-                    DeleteMark = table.Column<int>(type: "int", nullable: false),
-                    Description = table.Column<string>(type: "longtext", nullable: true)
+                    MenuType = table.Column<int>(nullable: false),
+                    AllowExpand = table.Column<int>(nullable: false),
+                    IsPublic = table.Column<int>(nullable: false),
+                    AllowEdit = table.Column<int>(nullable: false),
+                    AllowDelete = table.Column<int>(nullable: false),
+                    SortCode = table.Column<int>(nullable: false),
+                    DeleteMark = table.Column<int>(nullable: false),
+                    Description = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserId = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserName = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserId = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserName = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -296,24 +296,24 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_ModuleButton",
                 columns: table => new
                 {
-                    ModuleButtonId = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    ModuleButtonId = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModuleId = table.Column<string>(type: "longtext", nullable: true)
+                    ModuleId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ParentId = table.Column<string>(type: "longtext", nullable: true)
+                    ParentId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Icon = table.Column<string>(type: "longtext", nullable: true)
+                    Icon = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    EnCode = table.Column<string>(type: "longtext", nullable: true)
+                    EnCode = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    FullName = table.Column<string>(type: "longtext", nullable: true)
+                    FullName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ActionAddress = table.Column<string>(type: "longtext", nullable: true)
+                    ActionAddress = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    SortCode = table.Column<int>(type: "int", nullable: false),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    SortCode = table.Column<int>(nullable: false),
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -325,61 +325,61 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_Organize",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Category = table.Column<int>(type: "int", nullable: false),
-                    ParentId = table.Column<string>(type: "longtext", nullable: true)
+                    Category = table.Column<int>(nullable: false),
+                    ParentId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    EnCode = table.Column<string>(type: "longtext", nullable: true)
+                    EnCode = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ShortName = table.Column<string>(type: "longtext", nullable: true)
+                    ShortName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    FullName = table.Column<string>(type: "longtext", nullable: true)
+                    FullName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Nature = table.Column<string>(type: "longtext", nullable: true)
+                    Nature = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    OuterPhone = table.Column<string>(type: "longtext", nullable: true)
+                    OuterPhone = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    InnerPhone = table.Column<string>(type: "longtext", nullable: true)
+                    InnerPhone = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Fax = table.Column<string>(type: "longtext", nullable: true)
+                    Fax = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Postalcode = table.Column<string>(type: "longtext", nullable: true)
+                    Postalcode = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Email = table.Column<string>(type: "longtext", nullable: true)
+                    Email = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ManagerId = table.Column<string>(type: "longtext", nullable: true)
+                    ManagerId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Manager = table.Column<string>(type: "longtext", nullable: true)
+                    Manager = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ProvinceId = table.Column<string>(type: "longtext", nullable: true)
+                    ProvinceId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CityId = table.Column<string>(type: "longtext", nullable: true)
+                    CityId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CountyId = table.Column<string>(type: "longtext", nullable: true)
+                    CountyId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Address = table.Column<string>(type: "longtext", nullable: true)
+                    Address = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    WebAddress = table.Column<string>(type: "longtext", nullable: true)
+                    WebAddress = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    BusinessScope = table.Column<string>(type: "longtext", nullable: true)
+                    BusinessScope = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Layer = table.Column<int>(type: "int", nullable: false),
-                    SortCode = table.Column<int>(type: "int", nullable: false),
-                    DeleteMark = table.Column<int>(type: "int", nullable: false),
-                    Description = table.Column<string>(type: "longtext", nullable: true)
+                    Layer = table.Column<int>(nullable: false),
+                    SortCode = table.Column<int>(nullable: false),
+                    DeleteMark = table.Column<int>(nullable: false),
+                    Description = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserId = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserName = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserId = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserName = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -391,35 +391,35 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_Role",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    OrganizeId = table.Column<string>(type: "longtext", nullable: true)
+                    OrganizeId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    OrganizeName = table.Column<string>(type: "longtext", nullable: true)
+                    OrganizeName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Category = table.Column<int>(type: "int", nullable: false),
-                    EnCode = table.Column<string>(type: "longtext", nullable: true)
+                    Category = table.Column<int>(nullable: false),
+                    EnCode = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    FullName = table.Column<string>(type: "longtext", nullable: true)
+                    FullName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    IsPublic = table.Column<int>(type: "int", nullable: false),
-                    SortCode = table.Column<int>(type: "int", nullable: false),
-                    DeleteMark = table.Column<int>(type: "int", nullable: false),
-                    DeleteFlag = table.Column<string>(type: "longtext", nullable: true)
+                    IsPublic = table.Column<int>(nullable: false),
+                    SortCode = table.Column<int>(nullable: false),
+                    DeleteMark = table.Column<int>(nullable: false),
+                    DeleteFlag = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Description = table.Column<string>(type: "longtext", nullable: true)
+                    Description = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserId = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserName = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserId = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    ModifyUserName = table.Column<string>(type: "longtext", nullable: true)
+                    ModifyUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -431,31 +431,31 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_User",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    EnCode = table.Column<string>(type: "longtext", nullable: true)
+                    EnCode = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Account = table.Column<string>(type: "longtext", nullable: true)
+                    Account = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Password = table.Column<string>(type: "longtext", nullable: true)
+                    Password = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Secretkey = table.Column<string>(type: "longtext", nullable: true)
+                    Secretkey = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    FullName = table.Column<string>(type: "longtext", nullable: true)
+                    FullName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    NickName = table.Column<string>(type: "longtext", nullable: true)
+                    NickName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    HeadIcon = table.Column<string>(type: "longtext", nullable: true)
+                    HeadIcon = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Gender = table.Column<int>(type: "int", nullable: true),
-                    Birthday = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    Mobile = table.Column<string>(type: "longtext", nullable: true)
+                    Gender = table.Column<int>(nullable: true),
+                    Birthday = table.Column<DateTime>(nullable: true),
+                    Mobile = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    RoleId = table.Column<string>(type: "longtext", nullable: true)
+                    RoleId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -467,22 +467,22 @@ namespace Jalrano.AdminApplication.Databases
                 name: "Base_UserRelation",
                 columns: table => new
                 {
-                    Id = table.Column<string>(type: "varchar(50)", maxLength: 50, nullable: false)
+                    Id = table.Column<string>(maxLength: 50, nullable: false)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    UserId = table.Column<string>(type: "longtext", nullable: true)
+                    UserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Category = table.Column<int>(type: "int", nullable: false),
-                    ObjectId = table.Column<string>(type: "longtext", nullable: true)
+                    Category = table.Column<int>(nullable: false),
+                    ObjectId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    IsDefault = table.Column<int>(type: "int", nullable: false),
-                    SortCode = table.Column<int>(type: "int", nullable: false),
-                    CreateUserId = table.Column<string>(type: "longtext", nullable: true)
+                    IsDefault = table.Column<int>(nullable: false),
+                    SortCode = table.Column<int>(nullable: false),
+                    CreateUserId = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    CreateUserName = table.Column<string>(type: "longtext", nullable: true)
+                    CreateUserName = table.Column<string>(nullable: true)
                         .Annotation("MySql:CharSet", "utf8mb4"),
-                    Enabled = table.Column<int>(type: "int", nullable: false),
-                    CreateDate = table.Column<DateTime>(type: "datetime(6)", nullable: true),
-                    ModifyDate = table.Column<DateTime>(type: "datetime(6)", nullable: true)
+                    Enabled = table.Column<int>(nullable: false),
+                    CreateDate = table.Column<DateTime>(nullable: true),
+                    ModifyDate = table.Column<DateTime>(nullable: true)
                 },
                 constraints: table =>
                 {

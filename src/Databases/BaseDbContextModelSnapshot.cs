@@ -26,26 +26,19 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<string>("AppKey")
-                        .HasColumnType("longtext");
+                    b.Property<string>("AppKey");
 
-                    b.Property<string>("AppSecret")
-                        .HasColumnType("longtext");
+                    b.Property<string>("AppSecret");
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("Name")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Name");
 
                     b.HasKey("Id");
 
@@ -56,29 +49,21 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<string>("Application")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Application");
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<DateTime>("Logged")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime>("Logged");
 
-                    b.Property<string>("Logger")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Logger");
 
-                    b.Property<string>("Message")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Message");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
                     b.HasKey("Id");
 
@@ -89,38 +74,27 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<int>("Category")
-                        .HasColumnType("int");
+                    b.Property<int>("Category");
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("CreateUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserId");
 
-                    b.Property<string>("CreateUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserName");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<string>("ItemId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ItemId");
 
-                    b.Property<int>("ItemType")
-                        .HasColumnType("int");
+                    b.Property<int>("ItemType");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("ObjectId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ObjectId");
 
-                    b.Property<int>("SortCode")
-                        .HasColumnType("int");
+                    b.Property<int>("SortCode");
 
                     b.HasKey("Id");
 
@@ -131,38 +105,27 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<string>("BGroup")
-                        .HasColumnType("longtext");
+                    b.Property<string>("BGroup");
 
-                    b.Property<string>("BMark")
-                        .HasColumnType("longtext");
+                    b.Property<string>("BMark");
 
-                    b.Property<string>("BName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("BName");
 
-                    b.Property<string>("BValues")
-                        .HasColumnType("longtext");
+                    b.Property<string>("BValues");
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("CreateUser")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUser");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("ModifyUser")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUser");
 
-                    b.Property<float?>("Sort")
-                        .HasColumnType("float");
+                    b.Property<float?>("Sort");
 
                     b.HasKey("Id");
 
@@ -173,50 +136,35 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<string>("Account")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Account");
 
-                    b.Property<DateTime?>("Birthday")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("Birthday");
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("EnCode")
-                        .HasColumnType("longtext");
+                    b.Property<string>("EnCode");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<string>("FullName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("FullName");
 
-                    b.Property<int?>("Gender")
-                        .HasColumnType("int");
+                    b.Property<int?>("Gender");
 
-                    b.Property<string>("HeadIcon")
-                        .HasColumnType("longtext");
+                    b.Property<string>("HeadIcon");
 
-                    b.Property<string>("Mobile")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Mobile");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("NickName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("NickName");
 
-                    b.Property<string>("Password")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Password");
 
-                    b.Property<string>("RoleId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("RoleId");
 
-                    b.Property<string>("Secretkey")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Secretkey");
 
                     b.HasKey("Id");
 
@@ -227,62 +175,43 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("CreateUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserId");
 
-                    b.Property<string>("CreateUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserName");
 
-                    b.Property<int>("DeleteMark")
-                        .HasColumnType("int");
+                    b.Property<int>("DeleteMark");
 
-                    b.Property<string>("Description")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Description");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<int>("IsDefault")
-                        .HasColumnType("int");
+                    b.Property<int>("IsDefault");
 
-                    b.Property<string>("ItemCode")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ItemCode");
 
-                    b.Property<string>("ItemId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ItemId");
 
-                    b.Property<string>("ItemName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ItemName");
 
-                    b.Property<string>("ItemValue")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ItemValue");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("ModifyUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserId");
 
-                    b.Property<string>("ModifyUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserName");
 
-                    b.Property<string>("ParentId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ParentId");
 
-                    b.Property<string>("QuickQuery")
-                        .HasColumnType("longtext");
+                    b.Property<string>("QuickQuery");
 
-                    b.Property<string>("SimpleSpelling")
-                        .HasColumnType("longtext");
+                    b.Property<string>("SimpleSpelling");
 
-                    b.Property<int>("SortCode")
-                        .HasColumnType("int");
+                    b.Property<int>("SortCode");
 
                     b.HasKey("Id");
 
@@ -293,53 +222,37 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("CreateUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserId");
 
-                    b.Property<string>("CreateUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserName");
 
-                    b.Property<int>("DeleteMark")
-                        .HasColumnType("int");
+                    b.Property<int>("DeleteMark");
 
-                    b.Property<string>("Description")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Description");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<int>("IsNav")
-                        .HasColumnType("int");
+                    b.Property<int>("IsNav");
 
-                    b.Property<int>("IsTree")
-                        .HasColumnType("int");
+                    b.Property<int>("IsTree");
 
-                    b.Property<string>("ItemCode")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ItemCode");
 
-                    b.Property<string>("ItemName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ItemName");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("ModifyUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserId");
 
-                    b.Property<string>("ModifyUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserName");
 
-                    b.Property<string>("ParentId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ParentId");
 
-                    b.Property<int>("SortCode")
-                        .HasColumnType("int");
+                    b.Property<int>("SortCode");
 
                     b.HasKey("Id");
 
@@ -350,77 +263,53 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("CreateUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserId");
 
-                    b.Property<string>("CreateUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserName");
 
-                    b.Property<int>("DeleteMark")
-                        .HasColumnType("int");
+                    b.Property<int>("DeleteMark");
 
-                    b.Property<string>("Description")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Description");
 
-                    b.Property<string>("Email")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Email");
 
-                    b.Property<string>("EnCode")
-                        .HasColumnType("longtext");
+                    b.Property<string>("EnCode");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<string>("Fax")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Fax");
 
-                    b.Property<string>("FullName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("FullName");
 
-                    b.Property<string>("InnerPhone")
-                        .HasColumnType("longtext");
+                    b.Property<string>("InnerPhone");
 
-                    b.Property<int>("Layer")
-                        .HasColumnType("int");
+                    b.Property<int>("Layer");
 
-                    b.Property<string>("Manager")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Manager");
 
-                    b.Property<string>("ManagerId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ManagerId");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("ModifyUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserId");
 
-                    b.Property<string>("ModifyUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserName");
 
-                    b.Property<string>("Nature")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Nature");
 
-                    b.Property<string>("OrganizeId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("OrganizeId");
 
-                    b.Property<string>("OuterPhone")
-                        .HasColumnType("longtext");
+                    b.Property<string>("OuterPhone");
 
-                    b.Property<string>("ParentId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ParentId");
 
-                    b.Property<string>("ShortName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ShortName");
 
-                    b.Property<int>("SortCode")
-                        .HasColumnType("int");
+                    b.Property<int>("SortCode");
 
                     b.HasKey("Id");
 
@@ -432,38 +321,27 @@ namespace Jalrano.AdminApplication.Databases
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
                         .HasMaxLength(50)
-                        .HasColumnType("varchar(50)")
                         .HasColumnName("ModuleButtonId");
 
-                    b.Property<string>("ActionAddress")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ActionAddress");
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("EnCode")
-                        .HasColumnType("longtext");
+                    b.Property<string>("EnCode");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<string>("FullName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("FullName");
 
-                    b.Property<string>("Icon")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Icon");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("ModuleId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModuleId");
 
-                    b.Property<string>("ParentId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ParentId");
 
-                    b.Property<int>("SortCode")
-                        .HasColumnType("int");
+                    b.Property<int>("SortCode");
 
                     b.HasKey("Id");
 
@@ -475,71 +353,49 @@ namespace Jalrano.AdminApplication.Databases
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
                         .HasMaxLength(50)
-                        .HasColumnType("varchar(50)")
                         .HasColumnName("ModuleId");
 
-                    b.Property<int>("AllowDelete")
-                        .HasColumnType("int");
+                    b.Property<int>("AllowDelete");
 
-                    b.Property<int>("AllowEdit")
-                        .HasColumnType("int");
+                    b.Property<int>("AllowEdit");
 
-                    b.Property<int>("AllowExpand")
-                        .HasColumnType("int");
+                    b.Property<int>("AllowExpand");
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("CreateUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserId");
 
-                    b.Property<string>("CreateUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserName");
 
-                    b.Property<int>("DeleteMark")
-                        .HasColumnType("int");
+                    b.Property<int>("DeleteMark");
 
-                    b.Property<string>("Description")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Description");
 
-                    b.Property<string>("EnCode")
-                        .HasColumnType("longtext");
+                    b.Property<string>("EnCode");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<string>("FullName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("FullName");
 
-                    b.Property<string>("Icon")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Icon");
 
-                    b.Property<int>("IsPublic")
-                        .HasColumnType("int");
+                    b.Property<int>("IsPublic");
 
-                    b.Property<int>("MenuType")
-                        .HasColumnType("int");
+                    b.Property<int>("MenuType");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("ModifyUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserId");
 
-                    b.Property<string>("ModifyUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserName");
 
-                    b.Property<string>("ParentId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ParentId");
 
-                    b.Property<int>("SortCode")
-                        .HasColumnType("int");
+                    b.Property<int>("SortCode");
 
-                    b.Property<string>("Target")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Target");
 
-                    b.Property<string>("UrlAddress")
-                        .HasColumnType("longtext");
+                    b.Property<string>("UrlAddress");
 
                     b.HasKey("Id");
 
@@ -550,98 +406,67 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<string>("Address")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Address");
 
-                    b.Property<string>("BusinessScope")
-                        .HasColumnType("longtext");
+                    b.Property<string>("BusinessScope");
 
-                    b.Property<int>("Category")
-                        .HasColumnType("int");
+                    b.Property<int>("Category");
 
-                    b.Property<string>("CityId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CityId");
 
-                    b.Property<string>("CountyId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CountyId");
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("CreateUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserId");
 
-                    b.Property<string>("CreateUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserName");
 
-                    b.Property<int>("DeleteMark")
-                        .HasColumnType("int");
+                    b.Property<int>("DeleteMark");
 
-                    b.Property<string>("Description")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Description");
 
-                    b.Property<string>("Email")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Email");
 
-                    b.Property<string>("EnCode")
-                        .HasColumnType("longtext");
+                    b.Property<string>("EnCode");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<string>("Fax")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Fax");
 
-                    b.Property<string>("FullName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("FullName");
 
-                    b.Property<string>("InnerPhone")
-                        .HasColumnType("longtext");
+                    b.Property<string>("InnerPhone");
 
-                    b.Property<int>("Layer")
-                        .HasColumnType("int");
+                    b.Property<int>("Layer");
 
-                    b.Property<string>("Manager")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Manager");
 
-                    b.Property<string>("ManagerId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ManagerId");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("ModifyUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserId");
 
-                    b.Property<string>("ModifyUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserName");
 
-                    b.Property<string>("Nature")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Nature");
 
-                    b.Property<string>("OuterPhone")
-                        .HasColumnType("longtext");
+                    b.Property<string>("OuterPhone");
 
-                    b.Property<string>("ParentId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ParentId");
 
-                    b.Property<string>("Postalcode")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Postalcode");
 
-                    b.Property<string>("ProvinceId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ProvinceId");
 
-                    b.Property<string>("ShortName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ShortName");
 
-                    b.Property<int>("SortCode")
-                        .HasColumnType("int");
+                    b.Property<int>("SortCode");
 
-                    b.Property<string>("WebAddress")
-                        .HasColumnType("longtext");
+                    b.Property<string>("WebAddress");
 
                     b.HasKey("Id");
 
@@ -652,59 +477,41 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<int>("Category")
-                        .HasColumnType("int");
+                    b.Property<int>("Category");
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("CreateUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserId");
 
-                    b.Property<string>("CreateUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserName");
 
-                    b.Property<string>("DeleteFlag")
-                        .HasColumnType("longtext");
+                    b.Property<string>("DeleteFlag");
 
-                    b.Property<int>("DeleteMark")
-                        .HasColumnType("int");
+                    b.Property<int>("DeleteMark");
 
-                    b.Property<string>("Description")
-                        .HasColumnType("longtext");
+                    b.Property<string>("Description");
 
-                    b.Property<string>("EnCode")
-                        .HasColumnType("longtext");
+                    b.Property<string>("EnCode");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<string>("FullName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("FullName");
 
-                    b.Property<int>("IsPublic")
-                        .HasColumnType("int");
+                    b.Property<int>("IsPublic");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("ModifyUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserId");
 
-                    b.Property<string>("ModifyUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ModifyUserName");
 
-                    b.Property<string>("OrganizeId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("OrganizeId");
 
-                    b.Property<string>("OrganizeName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("OrganizeName");
 
-                    b.Property<int>("SortCode")
-                        .HasColumnType("int");
+                    b.Property<int>("SortCode");
 
                     b.HasKey("Id");
 
@@ -715,38 +522,27 @@ namespace Jalrano.AdminApplication.Databases
                 {
                     b.Property<string>("Id")
                         .ValueGeneratedOnAdd()
-                        .HasMaxLength(50)
-                        .HasColumnType("varchar(50)");
+                        .HasMaxLength(50);
 
-                    b.Property<int>("Category")
-                        .HasColumnType("int");
+                    b.Property<int>("Category");
 
-                    b.Property<DateTime?>("CreateDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("CreateDate");
 
-                    b.Property<string>("CreateUserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserId");
 
-                    b.Property<string>("CreateUserName")
-                        .HasColumnType("longtext");
+                    b.Property<string>("CreateUserName");
 
-                    b.Property<int>("Enabled")
-                        .HasColumnType("int");
+                    b.Property<int>("Enabled");
 
-                    b.Property<int>("IsDefault")
-                        .HasColumnType("int");
+                    b.Property<int>("IsDefault");
 
-                    b.Property<DateTime?>("ModifyDate")
-                        .HasColumnType("datetime(6)");
+                    b.Property<DateTime?>("ModifyDate");
 
-                    b.Property<string>("ObjectId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("ObjectId");
 
-                    b.Property<int>("SortCode")
-                        .HasColumnType("int");
+                    b.Property<int>("SortCode");
 
-                    b.Property<string>("UserId")
-                        .HasColumnType("longtext");
+                    b.Property<string>("UserId");
 
                     b.HasKey("Id");
 
