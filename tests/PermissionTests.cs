@@ -67,6 +67,26 @@ public class PermissionTests(AppFactory app)
     }
 
     [Fact]
+    public async Task Saving_a_roles_menus_keeps_its_organize_permissions()
+    {
+        var role = await Role("org-keep-role");
+        using (var scope = app.Services.CreateScope())
+        {
+            var db = scope.ServiceProvider.GetRequiredService<BaseDbContext>();
+            db.Add(new AuthorizeEntity { ObjectId = role, Category = 6, ItemType = 5, ItemId = "org-1" });
+            db.SaveChanges();
+        }
+        var client = await app.SignedIn("org-keep-admin");
+        await client.Send(HttpMethod.Post, "/.Admin/Api/role/author", new { roleId = role, moduleIds = new[] { "m1" } });
+
+        using (var scope = app.Services.CreateScope())
+        {
+            var db = scope.ServiceProvider.GetRequiredService<BaseDbContext>();
+            Assert.Equal(new[] { "m1", "org-1" }, db.Set<AuthorizeEntity>().Where(a => a.ObjectId == role).Select(a => a.ItemId).OrderBy(i => i).ToList());
+        }
+    }
+
+    [Fact]
     public async Task Role_author_replaces_the_choice_and_the_role_user_sees_only_its_enabled_menus()
     {
         var kept = await Module("menu-kept");

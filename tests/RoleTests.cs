@@ -31,6 +31,7 @@ public class RoleTests(AppFactory app)
         Assert.Equal(200, (await client.Send(HttpMethod.Post, "/.Admin/Api/role/SaveForm", new { fullName = "role-api", enCode = "ra-code" })).Code());
         var refused = await client.Send(HttpMethod.Post, "/.Admin/Api/role/SaveForm", new { fullName = "role-api", enCode = "other" });
         Assert.Equal("该角色已存在,不可重复添加!", refused.GetProperty("msg").GetString());
+        Assert.Equal(500, (await client.Send(HttpMethod.Post, "/.Admin/Api/role/SaveForm", new { fullName = "role-api-2", enCode = "ra-code" })).Code());
         var id = await app.IdOf(client, "/.Admin/Api/role/list", "role-api");
         Assert.Equal("ra-code", (await client.Send(HttpMethod.Get, $"/.Admin/Api/role/role/{id}")).Data().GetProperty("enCode").GetString());
 

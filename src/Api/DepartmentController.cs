@@ -46,7 +46,7 @@ namespace Jalrano.AdminApplication.Api
            ResultValue result = ResultValue.Current;
             var state = await service.SaveForm(entity);
             result.Code = state > 0 ? CodeStatus.Success : CodeStatus.Fail;
-            result.Msg = "保存成功";
+            result.Msg = state > 0 ? "保存成功" : "保存失败";
             return result;
         }
 

@@ -155,7 +155,7 @@ namespace Jalrano.AdminApplication.Application
                 var currentOperator=operatorhandle.Current;
                 try
                 {
-                    var exitData=await authorizeService.Find().Where(t =>t.ObjectId==objectId).ToListAsync();
+                    var exitData=await authorizeService.Find().Where(t =>t.ObjectId==objectId && t.Category==(int)authorizeType).ToListAsync();
                     if(exitData.Count>0){
                        await authorizeService.RemoveRangeAsync(exitData);
                     }
@@ -274,7 +274,7 @@ namespace Jalrano.AdminApplication.Application
         /// <returns></returns>
         public async Task<int> SaveAuthorizeOrganize(string objectId,string organize)
         {
-            string[] organizeIds = organize.Split(',');
+            string[] organizeIds = organize.Split(',', StringSplitOptions.RemoveEmptyEntries);
             var data =  authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == objectId && t.Category == 6 && t.ItemType == 5).ToList();
             await authorizeService.RemoveRangeAsync(data);
             OperatorModel currentOperator = operatorhandle.Current;

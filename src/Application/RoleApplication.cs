@@ -86,11 +86,9 @@ public class RoleApplication(RoleService roleService, PermissionAppliction permi
     {
         if (string.IsNullOrEmpty(entity.Id))
         {
-            // Only a role with an empty Id is checked; as written, a match needs the same
-            // FullName, and a matching EnCode alone does not count.
+            // Only a role with an empty Id is checked: a match on FullName, or on a given EnCode.
             if(await roleService.Find()
-                   .Where(t => (t.EnCode == entity.EnCode || t.FullName == entity.FullName) && 
-                               t.FullName == entity.FullName)
+                   .Where(t => (t.EnCode == entity.EnCode && !string.IsNullOrEmpty(entity.EnCode)) || t.FullName == entity.FullName)
                    .AnyAsync())
                 throw new Exception("该角色已存在,不可重复添加!");
         }

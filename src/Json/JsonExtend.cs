@@ -79,7 +79,7 @@ namespace Jalrano.AdminApplication.Json
         {
             if (Json != null)
             {
-                return System.Text.Json.JsonSerializer.Deserialize<DataTable>(Json);
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<DataTable>(Json);
             }
             else
             {

@@ -79,7 +79,7 @@ public class ModuleController(ModuleService moduleService) : VelteNo.Host.Contro
         ResultValue result = ResultValue.Current;
         var r = await moduleService.SaveForm(entity);
         result.Code = r > 0 ? CodeStatus.OK : CodeStatus.Error;
-        result.Msg = "保存成功";
+        result.Msg = r > 0 ? "保存成功" : "保存失败";
         return result;
     }
     /// <summary>

@@ -83,7 +83,7 @@ public class OrganizeController
         // from the department save only.
         var r = await service.SaveForm(entity);
         result.Code = r > 0 ? CodeStatus.OK : CodeStatus.Error;
-        result.Msg = "保存成功";
+        result.Msg = r > 0 ? "保存成功" : "保存失败";
         return result;
     }
 }

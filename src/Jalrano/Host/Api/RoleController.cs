@@ -86,7 +86,7 @@ public class RoleController
         // A count of zero or less from SaveForm becomes CodeStatus.Error, and any positive count
         // is OK.
         result.Code = r > 0 ? CodeStatus.OK : CodeStatus.Error;
-        result.Msg = "保存成功";
+        result.Msg = r > 0 ? "保存成功" : "保存失败";
         return result;
     }
 

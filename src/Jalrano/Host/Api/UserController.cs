@@ -2,8 +2,8 @@
  * Manages user accounts over HTTP by forwarding each action to UserApplication. Reads, deletes,
  * status changes and listings return the application's result as Data, and SaveForm maps a
  * positive save count to OK and anything else to Error. The two password actions catch any
- * exception from the application. They set a failure message and put the exception's message in
- * Data instead of letting the error propagate, so a failure still returns a normal result.
+ * exception from the application. They set Error, a failure message and put the exception's
+ * message in Data instead of letting the error propagate.
  */
 using Jalrano.AdminApplication.Application;
 using Jalrano.AdminApplication.Entity;
@@ -88,7 +88,7 @@ public class UserController(UserApplication service) : VelteNo.Host.Controllers.
         ResultValue result = ResultValue.Current;
         var r = await userApp.SaveFormAsync(entity);
         result.Code = r > 0 ? CodeStatus.OK : CodeStatus.Error;
-        result.Msg = "保存成功";
+        result.Msg = r > 0 ? "保存成功" : "保存失败";
         return result;
     }
     /// <summary>
@@ -109,9 +109,8 @@ public class UserController(UserApplication service) : VelteNo.Host.Controllers.
         }
         catch (Exception ex)
         {
+            result.Code = CodeStatus.Error;
             result.Msg = "修改失败";
-            // Code is not set in either branch, so the caller tells success from failure by Msg
-            // and by Data holding the exception text.
             result.Data = ex.Message;
             return result;
         }
@@ -135,6 +134,7 @@ public class UserController(UserApplication service) : VelteNo.Host.Controllers.
         }
         catch (Exception ex)
         {
+            result.Code = CodeStatus.Error;
             result.Msg = "重置失败";
             result.Data = ex.Message;
             return result;
