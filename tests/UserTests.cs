@@ -1,4 +1,7 @@
 using System.Text.Json;
+using Jalrano.AdminApplication.Entity;
+using Jalrano.AdminApplication.Userrelation;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Jalrano.AdminApplication.Tests;
@@ -93,7 +96,9 @@ public class UserTests(AppFactory app)
         foreach (var (password, confirm) in new[] { ("", ""), ("new", "other") })
         {
             Assert.Equal(500, (await client.Send(HttpMethod.Post, "/.Admin/Api/user/resetPassword", new { userId = id, password, confirmPassword = confirm })).Code());
-            Assert.Equal("重置失败", (await client.Send(HttpMethod.Post, "api/admin/User/resetPassword", new { userId = id, password, confirmPassword = confirm })).GetProperty("msg").GetString());
+            var refused = await client.Send(HttpMethod.Post, "api/admin/User/resetPassword", new { userId = id, password, confirmPassword = confirm });
+            Assert.Equal(500, refused.Code());
+            Assert.Equal("重置失败", refused.GetProperty("msg").GetString());
         }
         Assert.NotNull(await app.Login("reset-user", "old"));
 
@@ -109,12 +114,27 @@ public class UserTests(AppFactory app)
         var client = app.Client(await app.Login("self-user", "old"));
 
         var wrong = await client.Send(HttpMethod.Post, "api/admin/User/modifyPassword", new { oldPassword = "not-it", newPassword = "new" });
+        Assert.Equal(500, wrong.Code());
         Assert.Equal("修改失败", wrong.GetProperty("msg").GetString());
         Assert.Equal("原密码错误", wrong.Data().GetString());
 
         var right = await client.Send(HttpMethod.Post, "api/admin/User/modifyPassword", new { oldPassword = "old", newPassword = "new" });
+        Assert.Equal(200, right.Code());
         Assert.Equal("修改成功", right.GetProperty("msg").GetString());
         Assert.NotNull(await app.Login("self-user", "new"));
         Assert.Null(await app.Login("self-user", "old"));
+    }
+
+    [Fact]
+    public async Task User_relations_are_saved_as_relations_and_removed_by_their_own_keys()
+    {
+        using var scope = app.Services.CreateScope();
+        var relations = scope.ServiceProvider.GetRequiredService<UserRelationService>();
+        var list = new List<UserRelationEntity> { new() { UserId = "rel-user", ObjectId = "role-a" }, new() { UserId = "rel-user", ObjectId = "role-b" }, new() { UserId = "rel-user", ObjectId = "role-c" } };
+        Assert.Equal(3, await relations.SaveForm(list));
+
+        Assert.Equal(1, await relations.Remove(list[0].Id));
+        Assert.Equal(1, await relations.Remove(new List<string> { list[1].Id }));
+        Assert.Equal("role-c", Assert.Single(relations.Find().Where(r => r.UserId == "rel-user").ToList()).ObjectId);
     }
 }

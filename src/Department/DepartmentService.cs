@@ -21,10 +21,12 @@ public class DepartmentService : BaseEntityService<DepartmentEntity>,IService
     {
         if (string.IsNullOrEmpty(entity.Id))
         {
+            entity.CreateDate = DateTime.Now;
             return await base.AddAsync(entity);
         }
         else 
         {
+            entity.ModifyDate = DateTime.Now;
             return await base.UpdateAsync(entity);
         }
     }

@@ -204,7 +204,7 @@ namespace Jalrano.AdminApplication.Organize
                 }
             }
             var Count = await iQuery.CountAsync();
-            iQuery = iQuery.Skip(((pagination.Page - 1) * pagination.Rows)).Take(pagination.Rows);
+            iQuery = iQuery.OrderBy(t => t.SortCode).ThenBy(t => t.Id).Skip(((pagination.Page - 1) * pagination.Rows)).Take(pagination.Rows);
             var result = new QueryResult()
             {
                 Count = Count,

@@ -41,7 +41,7 @@ namespace Jalrano.AdminApplication.Userrelation
         /// </summary>
         /// <param name="list">实体对象列表</param>
         /// <returns></returns>
-        public async Task<int> SaveForm(List<BaseUserEntity> list)
+        public async Task<int> SaveForm(List<UserRelationEntity> list)
         {
             foreach (var item in list)
             {
@@ -63,7 +63,7 @@ namespace Jalrano.AdminApplication.Userrelation
         /// <returns></returns>
         public async Task<int> Remove(string id)
         {
-            var entity = await Find().Where(t => t.UserId == id).FirstOrDefaultAsync();
+            var entity = await Find().Where(t => t.Id == id).FirstOrDefaultAsync();
             ArgumentNullException.ThrowIfNull(entity, nameof(id));
             return await this.RemoveAsync(entity);
         }
@@ -74,7 +74,7 @@ namespace Jalrano.AdminApplication.Userrelation
         /// <returns></returns>
         public async Task<int> Remove(List<string> ids)
         {
-            var data = await Find().Where(t => ids.Contains(t.UserId)).ToListAsync();
+            var data = await Find().Where(t => ids.Contains(t.Id)).ToListAsync();
             if (data.Count == 0) { return 0; }
             return await this.RemoveRangeAsync(data);
         }

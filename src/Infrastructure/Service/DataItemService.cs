@@ -79,7 +79,7 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
             //返回查询结果totalCount
             var queryResult = new QueryResult { Count = await iQuery.CountAsync() };
             //是否分页查询
-            iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
+            iQuery = iQuery.OrderBy(t => t.SortCode).ThenBy(t => t.Id).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
             //pagination.page-1首先获取当前页数，默认是1，每次单击切换页码，把选中的页数发送给后台。
             //pageing.rows 每页显示的行数
             queryResult.Data = await iQuery.ToListAsync();

@@ -58,7 +58,7 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
                 }
             }
             var count = await query.CountAsync();
-            query = query.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
+            query = query.OrderBy(t => t.SortCode).ThenBy(t => t.Id).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
             var queryResult = new QueryResult
             {
                 Count = count,

@@ -86,7 +86,7 @@ public class OrganizeService : BaseEntityService<OrganizeEntity>, IService
             }
         }
         var count = await iQuery.CountAsync();
-        iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
+        iQuery = iQuery.OrderBy(t => t.SortCode).ThenBy(t => t.Id).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
         return new QueryResult
         {
             Data = await iQuery.ToListAsync(),

@@ -39,7 +39,7 @@ public class UserRelationService : BaseEntityService<UserRelationEntity>, IServi
             }
         }
         var count = await iQuery.CountAsync();
-        iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
+        iQuery = iQuery.OrderBy(t => t.SortCode).ThenBy(t => t.Id).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
         return new Jalrano.Models.QueryResult
         {
             Data = await iQuery.ToListAsync(),
