@@ -13,8 +13,8 @@ namespace Jalrano.AdminApplication.Api
     {
 
 
-        private readonly Application.PermissionAppliction permissionApp;
-        public InitController(Application.PermissionAppliction permissionApp)
+        private readonly Application.PermissionApplication permissionApp;
+        public InitController(Application.PermissionApplication permissionApp)
         {
             this.permissionApp = permissionApp;
         }

@@ -13,7 +13,7 @@ namespace Jalrano.AdminApplication.Api
     {
         public static void PermissionExtent(this RouteGroupBuilder api)
         {
-            api.MapGet("/permission/role/ModuleButtonTreeJson/{id}", async ([FromServices] PermissionAppliction app, string id) =>
+            api.MapGet("/permission/role/ModuleButtonTreeJson/{id}", async ([FromServices] PermissionApplication app, string id) =>
             {
                 ResultValue result = ResultValue.Current;
 

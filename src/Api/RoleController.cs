@@ -36,7 +36,7 @@ namespace Jalrano.AdminApplication.Api
             });
 
             //查询指定ID权限
-            api.MapGet("/role/author/{id}", async ([FromServices] PermissionAppliction permission, string id) =>
+            api.MapGet("/role/author/{id}", async ([FromServices] PermissionApplication permission, string id) =>
             {
                 ResultValue result = ResultValue.Current;
                 result.Data = await permission.AuthorizedDataList(id);
@@ -63,7 +63,7 @@ namespace Jalrano.AdminApplication.Api
             });
 
             //授权
-            api.MapPost("/role/author", async ([FromServices] PermissionAppliction permission, PermissionModel model) =>
+            api.MapPost("/role/author", async ([FromServices] PermissionApplication permission, PermissionModel model) =>
             {
                 ResultValue result = ResultValue.Current;
                 result.Data = await permission.SaveAuthorize(AuthorizeTypeEnum.Role, model.RoleId, model.ModuleIds);

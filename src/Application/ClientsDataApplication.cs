@@ -1,6 +1,6 @@
 /*
  * Builds the start-up payload for the client. It holds a fixed home link, the site name and logo
- * from the webName and webLogo settings, the menu from PermissionAppliction.RoutesList, and the
+ * from the webName and webLogo settings, the menu from PermissionApplication.RoutesList, and the
  * signed-in user's name and avatar from IOperatorHandler.Current.
  */
 using Jalrano.AdminApplication.Infrastructure.Interface;
@@ -15,13 +15,13 @@ namespace Jalrano.AdminApplication.Application
 {
     public class ClientsDataApplication : IService
     {
-        private readonly PermissionAppliction permissionAppliction;
+        private readonly PermissionApplication permissionApplication;
         private readonly IOperatorHandler operatorHandler;
         private readonly BConfigApplication configApplication;
 
-        public ClientsDataApplication(PermissionAppliction permissionAppliction, IOperatorHandler operatorHandler, BConfigApplication configApplication)
+        public ClientsDataApplication(PermissionApplication permissionApplication, IOperatorHandler operatorHandler, BConfigApplication configApplication)
         {
-            this.permissionAppliction = permissionAppliction;
+            this.permissionApplication = permissionApplication;
             this.operatorHandler = operatorHandler;
             this.configApplication = configApplication;
         }
@@ -51,7 +51,7 @@ namespace Jalrano.AdminApplication.Application
                     image = logo,
                     href = "/"
                 },
-                menuInfo = await permissionAppliction.RoutesList(),
+                menuInfo = await permissionApplication.RoutesList(),
                 userInfo = new
                 {
                     userName = currnet.UserName,

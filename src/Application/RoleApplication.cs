@@ -1,5 +1,5 @@
 /*
- * Serves back-office role screens on top of RoleService, using PermissionAppliction only when a
+ * Serves back-office role screens on top of RoleService, using PermissionApplication only when a
  * single role is removed. Pagination reads optional filters from a JSON condition string, counts
  * the filtered rows, then sorts, cuts one page and returns a fixed set of columns. SubmitForm
  * checks for a duplicate only before saving a new role. Removal either deletes a role's
@@ -18,7 +18,7 @@ using Jalrano.AdminApplication.Json;
 
 namespace Jalrano.AdminApplication.Application;
 
-public class RoleApplication(RoleService roleService, PermissionAppliction permissionAppliction) : IService
+public class RoleApplication(RoleService roleService, PermissionApplication permissionApplication) : IService
 {
 
 
@@ -101,7 +101,7 @@ public class RoleApplication(RoleService roleService, PermissionAppliction permi
     public async Task<int> RemoveForm(string keyValues)
     {
         // The role's permissions are removed with the same key before the role itself.
-        await permissionAppliction.Remove(keyValues);
+        await permissionApplication.Remove(keyValues);
         return await roleService.Remove(keyValues);
     }
 

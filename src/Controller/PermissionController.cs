@@ -10,9 +10,9 @@ namespace Jalrano.AdminApplication.Controller
     public class PermissionController : BaseAdminController
     {
 
-        private readonly PermissionAppliction permissionApp;
+        private readonly PermissionApplication permissionApp;
 
-        public PermissionController(PermissionAppliction permissionApp)
+        public PermissionController(PermissionApplication permissionApp)
         {
             this.permissionApp = permissionApp;
         }

@@ -9,20 +9,20 @@ using Microsoft.EntityFrameworkCore;
 
 namespace Jalrano.AdminApplication.Application
 {
-    public class PermissionAppliction:IService
+    public class PermissionApplication:IService
     {
         private readonly AuthorizeService authorizeService;
         private readonly ModuleService moduleService;
         private readonly ModuleButtonService moduleButtonService;
-        private readonly ILogger<PermissionAppliction> logger;
+        private readonly ILogger<PermissionApplication> logger;
         private readonly OrganizeService organizeService;
         private readonly UserRelationService userRelationService;
         private readonly IOperatorHandler operatorhandle;
 
-        public PermissionAppliction(AuthorizeService authorizeService,
+        public PermissionApplication(AuthorizeService authorizeService,
                                 ModuleService moduleService,
                                 ModuleButtonService moduleButtonService,
-                                ILogger<PermissionAppliction> logger,
+                                ILogger<PermissionApplication> logger,
                                 OrganizeService organizeService,
                                 UserRelationService userRelationService,
                                 IOperatorHandler operatorhandle)
