@@ -22,15 +22,15 @@ namespace Jalrano.AdminApplication.Api
         [HttpGet]
         public async Task<ResultValue> Get()
         {
-            ResultValue resul = ResultValue.Current;
-            resul.Code = CodeStatus.Success;
-            resul.Data = new
+            ResultValue result = ResultValue.Current;
+            result.Code = CodeStatus.Success;
+            result.Data = new
             {
                 urls = new List<string>(),
                 routes = await permissionApp.RoutesList()
             };
 
-            return resul;
+            return result;
         }
 
 

@@ -57,11 +57,11 @@ namespace Jalrano.AdminApplication.Api
             });
 
             //保存模块
-            api.MapPost("/module/SaveForm", async ([FromServices] ModuleApplication app, [FromBody] ModuleEntity enitty) =>
+            api.MapPost("/module/SaveForm", async ([FromServices] ModuleApplication app, [FromBody] ModuleEntity entity) =>
             {
                 ResultValue result = ResultValue.Current;
 
-                await app.SaveForm(enitty);
+                await app.SaveForm(entity);
                 return result;
             });
 

@@ -34,9 +34,9 @@ namespace Jalrano.AdminApplication.Application
             }
           
 
-            var signtString = CryptoUnit.GetSign(data, appSecret, ts);
+            var signString = CryptoUnit.GetSign(data, appSecret, ts);
 
-            return sign == signtString;
+            return sign == signString;
         }
 
 

@@ -37,7 +37,7 @@ namespace Jalrano.AdminApplication.Application
 
             // Current is read without a null check, so Init expects a signed-in operator; with
             // none, reading UserName throws.
-            var currnet = operatorHandler.Current;
+            var current = operatorHandler.Current;
             return new
             {
                 homeInfo = new
@@ -54,8 +54,8 @@ namespace Jalrano.AdminApplication.Application
                 menuInfo = await permissionApplication.RoutesList(),
                 userInfo = new
                 {
-                    userName = currnet.UserName,
-                    photoPath = currnet.Avatar
+                    userName = current.UserName,
+                    photoPath = current.Avatar
                 }
             };
         }

@@ -155,9 +155,9 @@ namespace Jalrano.AdminApplication.Application
                 var currentOperator=operatorhandle.Current;
                 try
                 {
-                    var exitData=await authorizeService.Find().Where(t =>t.ObjectId==objectId && t.Category==(int)authorizeType).ToListAsync();
-                    if(exitData.Count>0){
-                       await authorizeService.RemoveRangeAsync(exitData);
+                    var existData=await authorizeService.Find().Where(t =>t.ObjectId==objectId && t.Category==(int)authorizeType).ToListAsync();
+                    if(existData.Count>0){
+                       await authorizeService.RemoveRangeAsync(existData);
                     }
                     int Category=(int)(authorizeType);
                     var items= moduleIds.Select(id=>(id,type:1)).Concat((moduleButtonIds ?? new List<string>()).Select(id=>(id,type:2)));
@@ -245,9 +245,9 @@ namespace Jalrano.AdminApplication.Application
         /// <returns></returns>
         public async Task<List<EasyTreeData>> OrganizeTreeJson(string roleId)
         {
-            List<AuthorizeEntity> existModuleButton = authorizeService.Find().Where(t => t.Category == 6 && t.ItemType == 5 && t.ObjectId == roleId).ToList();
+            List<AuthorizeEntity> existOrganize = authorizeService.Find().Where(t => t.Category == 6 && t.ItemType == 5 && t.ObjectId == roleId).ToList();
             var data = await organizeService.Find().AsNoTracking().OrderBy(s => s.SortCode).ToListAsync();
-            return GetChildNode(data, existModuleButton);
+            return GetChildNode(data, existOrganize);
         }
 
         private List<EasyTreeData> GetChildNode(List<OrganizeEntity> list, List<AuthorizeEntity> data, string parentId = "0")

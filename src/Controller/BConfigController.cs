@@ -12,20 +12,20 @@ public class BConfigController(BConfigService configService) : VelteNo.Host.Cont
     [HttpGet("{key}")]
     public async Task<ResultValue> Get(string key)
     {
-        ResultValue resul = ResultValue.Current;
-        resul.Code = CodeStatus.OK;
+        ResultValue result = ResultValue.Current;
+        result.Code = CodeStatus.OK;
         var r = await configService.GetValue(key);
-        resul.Data = r.ToJObject();
-        return resul;
+        result.Data = r.ToJObject();
+        return result;
     }
 
     [HttpPost]
     public async Task<ResultValue> Post(BConfig.Model.BConfigModel model)
     {
-        ResultValue resul = ResultValue.Current;
+        ResultValue result = ResultValue.Current;
         var r = await configService.SaveForm(model.ToEntity());
         // A positive save count means success; a count of zero or less reports Error.
-        resul.Code = r > 0 ? CodeStatus.OK : CodeStatus.Error;
-        return resul;
+        result.Code = r > 0 ? CodeStatus.OK : CodeStatus.Error;
+        return result;
     }
 }

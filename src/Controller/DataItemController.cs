@@ -57,15 +57,15 @@ public class DataItemController(DataItemApplication dataItemApp) : VelteNo.Host.
     /// <summary>
     /// 数据字典主表 --保存数据
     /// </summary>
-    /// <param name="enitty"></param>
+    /// <param name="entity"></param>
     /// <returns></returns>
     [HttpPost("SaveForm")]
-    public async Task<ResultValue> SaveForm(DataItemEntity enitty)
+    public async Task<ResultValue> SaveForm(DataItemEntity entity)
     {
         ResultValue result = ResultValue.Current;
         // The posted entity is handed on unchanged, and whatever SaveForm returns is sent back as
         // Data.
-        result.Data = await dataItemApp.SaveForm(enitty);
+        result.Data = await dataItemApp.SaveForm(entity);
         return result;
     }
 
@@ -107,13 +107,13 @@ public class DataItemController(DataItemApplication dataItemApp) : VelteNo.Host.
     /// <summary>
     /// 数据字典详情表 --保存数据
     /// </summary>
-    /// <param name="enitty"></param>
+    /// <param name="entity"></param>
     /// <returns></returns>
     [HttpPost("Detail/SaveForm")]
-    public async Task<ResultValue> DetailSaveForm(DataItemDetailEntity enitty)
+    public async Task<ResultValue> DetailSaveForm(DataItemDetailEntity entity)
     {
         ResultValue result = ResultValue.Current;
-        result.Data = await dataItemApp.DetailSaveForm(enitty);
+        result.Data = await dataItemApp.DetailSaveForm(entity);
         return result;
     }
 

@@ -35,7 +35,7 @@ namespace Jalrano.AdminApplication.Extensions
         /// <returns></returns>
         public static string GetSign(Dictionary<string, object> data, string appSecret, string ts)
         {
-            string signtString = "";
+            string signString = "";
             string mapString = GetMapString(data);
             //拼接参数 data+secret+ts
             string str = mapString + "secret=" + appSecret + "ts=" + ts;
@@ -50,13 +50,13 @@ namespace Jalrano.AdminApplication.Extensions
             }
             try
             {
-                signtString = MD5Provider.GetMd5(requestUrl, true);
+                signString = MD5Provider.GetMd5(requestUrl, true);
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
             }
-            return signtString;
+            return signString;
         }
 
 

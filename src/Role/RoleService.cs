@@ -158,10 +158,10 @@ public class RoleService : BaseEntityService<RoleEntity>, IService
         }
         var total = await iQuery.CountAsync();
         iQuery = iQuery.OrderByDescending(t => t.ModifyDate).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
-        QueryResult Rult = new QueryResult();
-        Rult.Count = total;
-        Rult.Data = await iQuery.ToListAsync();
-        return Rult;
+        QueryResult result = new QueryResult();
+        result.Count = total;
+        result.Data = await iQuery.ToListAsync();
+        return result;
     }
     /// <summary>
     /// 获取机构下的角色列表

@@ -132,10 +132,10 @@ namespace Jalrano.AdminApplication.Userrelation
             }
             var total = await iQuery.CountAsync();
             iQuery = iQuery.Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
-            QueryResult Rult = new QueryResult();
-            Rult.Count = total;
-            Rult.Data = await iQuery.ToListAsync();
-            return Rult;
+            QueryResult result = new QueryResult();
+            result.Count = total;
+            result.Data = await iQuery.ToListAsync();
+            return result;
         }
         #endregion
 
