@@ -123,7 +123,6 @@ namespace Jalrano.AdminApplication.Account
             {
                 throw new Exception("缓存失效");
             }
-            var seesionid = _cache.Get(UserId);
             return await _userService.Find().Where(t=>t.Id== UserId).FirstOrDefaultAsync();
         }
     }

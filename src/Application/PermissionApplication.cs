@@ -44,13 +44,10 @@ namespace Jalrano.AdminApplication.Application
         public async Task<List<ModuleEntity>> ButtonList()
         {
             var currentOperator = this.operatorhandle.Current;
-            var userId = currentOperator.UserId;
             if (currentOperator.ISystem == true)
             {
-                var data = await moduleService.Find().Where(t => t.Enabled == 1 && t.DeleteMark == 0 && t.MenuType == 1).OrderBy(t => t.SortCode).ToListAsync();
-                return data;
+                return await moduleService.Find().Where(t => t.Enabled == 1 && t.DeleteMark == 0 && t.MenuType == 1).OrderBy(t => t.SortCode).ToListAsync();
             }
-            var where=await userRelationService.Find().Where(t => t.UserId == userId && t.Category == 2).Select(s => s.ObjectId).ToListAsync();
             var perData = authorizeService.Find()
                 .Where(t => t.ItemType == 1 && t.ObjectId == currentOperator.RoleId)
                 .Join(moduleService.Find(),
@@ -73,13 +70,10 @@ namespace Jalrano.AdminApplication.Application
         public async Task<List<ModuleEntity>> RoutesList()
         {
             var currentOperator = this.operatorhandle.Current;
-            var userId = currentOperator.UserId;
             if (currentOperator.ISystem == true)
             {
-                var data = await moduleService.Find().Where(t => t.Enabled == 1 && t.DeleteMark == 0 && t.MenuType==0).OrderBy(t => t.SortCode).ToListAsync();
-                return data;
+                return await moduleService.Find().Where(t => t.Enabled == 1 && t.DeleteMark == 0 && t.MenuType==0).OrderBy(t => t.SortCode).ToListAsync();
             }
-            var where=await userRelationService.Find().Where(t => t.UserId == userId && t.Category == 2).Select(s => s.ObjectId).ToListAsync();
             var perData = authorizeService.Find()
                 .Where(t => t.ItemType == 1 && t.ObjectId == currentOperator.RoleId)
                 .Join(moduleService.Find(),
@@ -218,7 +212,6 @@ namespace Jalrano.AdminApplication.Application
                             buttonnode.Id = bitem.Id;
                             buttonnode.Text=bitem.FullName;
                             buttonnode.Attributes="1";
-                            buttonnode.Checked = false;
                             buttonnode.Checked = data.Count(t => t.ItemId == bitem.Id) != 0;
                             if(buttonnode.Children.Count==0){
                                 buttonnode.Children=null;

@@ -144,15 +144,13 @@ public class RoleService : BaseEntityService<RoleEntity>, IService
             if (querydata["createDate"] != null && !string.IsNullOrEmpty(querydata["createDate"].ToString()))
             {
                 DateRangeModel DateRange = DataCommon.GetDate(querydata["createDate"]);
-                DateTime StartTime = DateRange.StartDate, EndTime = DateRange.EndDate; EndTime = EndTime.AddDays(1);
-                DateTime SDate = StartTime, EDate = EndTime.AddSeconds(-1);
+                DateTime SDate = DateRange.StartDate, EDate = DateRange.EndDate.AddDays(1).AddSeconds(-1);
                 iQuery = iQuery.Where(t => t.CreateDate >= SDate && t.CreateDate <= EDate);
             }
             if (querydata["modifyDate"] != null && !string.IsNullOrEmpty(querydata["modifyDate"].ToString()))
             {
                 DateRangeModel DateRange = DataCommon.GetDate(querydata["modifyDate"]);
-                DateTime StartTime = DateRange.StartDate, EndTime = DateRange.EndDate; EndTime = EndTime.AddDays(1);
-                DateTime SDate = StartTime, EDate = EndTime.AddSeconds(-1);
+                DateTime SDate = DateRange.StartDate, EDate = DateRange.EndDate.AddDays(1).AddSeconds(-1);
                 iQuery = iQuery.Where(t => t.ModifyDate >= SDate && t.ModifyDate <= EDate);
             }
         }

@@ -81,9 +81,6 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
             }
             #endregion
 
-            var organizes = await organizeService.Find().ToListAsync();
-            var roles = await roleService.Find().ToListAsync();
-            var query = data.ToList();
             // Counted after filtering but before paging, so Count is the total of matching users,
             // not the page size.
             var count = data.Count();

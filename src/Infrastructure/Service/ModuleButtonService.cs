@@ -72,7 +72,6 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
             var query = Find().Where(t => t.ModuleId == moduleId);
             var count = await query.CountAsync();
             query = query.OrderBy(t => t.SortCode).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
-            var result = query.ToList();
             var queryResult = new QueryResult
             {
                 Code = 0,
@@ -85,7 +84,6 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
         public async Task<List<ModuleButtonEntity>> GetAutherButton(string moduleId, string roleId, bool isSystem)
         {
             IDbConnection db = this.DbConnection();
-            string ObjectId = roleId;
             if (isSystem)
             {
                 return Find().Where(t => t.ModuleId == moduleId).OrderBy(t => t.SortCode).ToList();
@@ -99,7 +97,7 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
                 strSql.AppendLine(" WHERE t1.ModuleId = @ModuleId ");
                 strSql.AppendLine(" AND t2.ObjectId = @ObjectId");
                 strSql.AppendLine(" ORDER BY t1.SortCode");
-                return (await db.QueryAsync<ModuleButtonEntity>(strSql.ToString(), new { ModuleId = moduleId, ObjectId = ObjectId })).ToList();
+                return (await db.QueryAsync<ModuleButtonEntity>(strSql.ToString(), new { ModuleId = moduleId, ObjectId = roleId })).ToList();
             }
         }
     }

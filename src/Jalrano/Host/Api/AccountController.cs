@@ -19,7 +19,6 @@ public class AccountController
     public async Task<ResultValue> Login(LoginViewModel model)
     {
         ResultValue result = ResultValue.Current;
-        var authService = Environment.GetEnvironmentVariable("ASPNETCORE_ENVIRONMENT") != "Development";
         // The model's FullName is the value passed as the user name.
         result.Data = await accountService.Login(model.FullName, model.Password);
         return result;
