@@ -238,7 +238,7 @@ namespace Jalrano.AdminApplication.Application
         /// <returns></returns>
         public async Task<List<EasyTreeData>> OrganizeTreeJson(string roleId)
         {
-            List<AuthorizeEntity> existOrganize = authorizeService.Find().Where(t => t.Category == 6 && t.ItemType == 5 && t.ObjectId == roleId).ToList();
+            List<AuthorizeEntity> existOrganize = authorizeService.Find().Where(t => t.Category == (int)AuthorizeTypeEnum.Organize && t.ItemType == 5 && t.ObjectId == roleId).ToList();
             var data = await organizeService.Find().AsNoTracking().OrderBy(s => s.SortCode).ToListAsync();
             return GetChildNode(data, existOrganize);
         }
@@ -268,7 +268,7 @@ namespace Jalrano.AdminApplication.Application
         public async Task<int> SaveAuthorizeOrganize(string objectId,string organize)
         {
             string[] organizeIds = organize.Split(',', StringSplitOptions.RemoveEmptyEntries);
-            var data =  authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == objectId && t.Category == 6 && t.ItemType == 5).ToList();
+            var data =  authorizeService.Find().AsNoTracking().Where(t => t.ObjectId == objectId && t.Category == (int)AuthorizeTypeEnum.Organize && t.ItemType == 5).ToList();
             await authorizeService.RemoveRangeAsync(data);
             OperatorModel currentOperator = operatorhandle.Current;
             int SortCode = 1;
@@ -279,7 +279,7 @@ namespace Jalrano.AdminApplication.Application
                 entity.CreateDate = DateTime.Now;
                 entity.CreateUserId = currentOperator.UserId;
                 entity.CreateUserName = currentOperator.UserName;
-                entity.Category = 6;
+                entity.Category = (int)AuthorizeTypeEnum.Organize;
                 entity.ObjectId = objectId;
                 entity.ItemType = 5;
                 entity.ItemId = item;
