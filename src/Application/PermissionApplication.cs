@@ -16,7 +16,6 @@ namespace Jalrano.AdminApplication.Application
         private readonly ModuleButtonService moduleButtonService;
         private readonly ILogger<PermissionApplication> logger;
         private readonly OrganizeService organizeService;
-        private readonly UserRelationService userRelationService;
         private readonly IOperatorHandler operatorhandle;
 
         public PermissionApplication(AuthorizeService authorizeService,
@@ -24,7 +23,6 @@ namespace Jalrano.AdminApplication.Application
                                 ModuleButtonService moduleButtonService,
                                 ILogger<PermissionApplication> logger,
                                 OrganizeService organizeService,
-                                UserRelationService userRelationService,
                                 IOperatorHandler operatorhandle)
         {
             this.authorizeService = authorizeService;
@@ -32,7 +30,6 @@ namespace Jalrano.AdminApplication.Application
             this.moduleButtonService = moduleButtonService;
             this.logger = logger;
             this.organizeService = organizeService;
-            this.userRelationService = userRelationService;
             this.operatorhandle = operatorhandle;
         }
 

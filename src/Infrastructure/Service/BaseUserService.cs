@@ -17,12 +17,8 @@ namespace Jalrano.AdminApplication.Infrastructure.Service
 {
     public class BaseUserService : BaseEntityService<BaseUserEntity>, IService
     {
-        private readonly OrganizeService organizeService;
-        private readonly RoleService roleService;
-        public BaseUserService(BaseDbContext dbContext, OrganizeService organizeService, RoleService roleService) : base(dbContext)
+        public BaseUserService(BaseDbContext dbContext) : base(dbContext)
         {
-            this.organizeService = organizeService;
-            this.roleService = roleService;
         }
 
         /// <summary>
